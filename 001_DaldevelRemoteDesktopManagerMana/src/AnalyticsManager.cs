@@ -67,6 +67,9 @@ namespace Daldevel.RemoteDesktopManager.Managers
             EventInfosGlobalSettings.PlatformEventInfo = new PlatformEventInfo(new LinuxPlatformEventInfo(SystemHelper.DistributionID, SystemHelper.DistributionRelease), PlatformType.Linux, SystemHelper.OSVersion.ToString(), string.Empty);
 
             EventInfosGlobalSettings.InstallIDString = ApplicationManager.ApplicationInstallUniqueID;
+
+            analyticsTimer.Elapsed += AnalyticsTimer_OnElapsed;
+            analyticsTimer.Start();
         }
 
         /// <summary>
@@ -202,7 +205,7 @@ namespace Daldevel.RemoteDesktopManager.Managers
                 case ConnectionType.VPN:
                     if(connection.VPN.Application == VPNApplication.VPNScript)
                     {
-                        connectionType = $"{ConnectionType.RDG} - {connection.ConnectionTypeName}";
+                        connectionType = $"{ConnectionType.VPN} - {connection.ConnectionTypeName}";
                     }
                     else
                     {

@@ -9,6 +9,11 @@ namespace Daldevel.RemoteDesktopManager.Managers
     {
         private static readonly List<ApplicationToolAddOn> applicationToolAddOns = new List<ApplicationToolAddOn>();
 
+        /// <summary>
+        /// Returns a copy, so callers cannot change the registered list.
+        /// </summary>
+        public static ApplicationToolAddOn[] ApplicationToolAddOns { get => applicationToolAddOns.ToArray(); }
+
         public static void AddDefaultApplicationTools()
         {
             

@@ -74,7 +74,7 @@ namespace Daldevel.RemoteDesktopManager.Managers
       }
 
       var result = CloudManager.WebProxy.DeleteBackup(dataSourceName).Result.ToRDMODeleteResult();
-      if (result == RDMODeleteResult.Success && !tokenRefreshed)
+      if (result == RDMODeleteResult.Unauthorized && !tokenRefreshed)
       {
         return DeleteBackup(dataSourceName, true);
       }
@@ -91,7 +91,7 @@ namespace Daldevel.RemoteDesktopManager.Managers
       }
 
       var result = CloudManager.WebProxy.DeleteBackupHistory(dataSourceName, selectedId).Result.ToRDMODeleteResult();
-      if (result == RDMODeleteResult.Success && !tokenRefreshed)
+      if (result == RDMODeleteResult.Unauthorized && !tokenRefreshed)
       {
         return DeleteBackupHistory(dataSourceName, selectedId, true);
       }

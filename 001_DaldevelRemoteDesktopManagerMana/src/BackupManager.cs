@@ -1,0 +1,10 @@
+namespace Daldevel.RemoteDesktopManager.Managers
+{
+    public static class BackupManager
+    {
+        public static string GetBackupPassword()
+        {
+            return OptionManager.Options.BackupPassword;
+        }
+    }
+}

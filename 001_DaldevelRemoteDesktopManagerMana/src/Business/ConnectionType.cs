@@ -1,0 +1,14 @@
+namespace Daldevel.RemoteDesktopManager.Business
+{
+    public enum ConnectionType
+    {
+        RDPConfigured,
+        Credential,
+        RDG,
+        VPN,
+        Document,
+        Command,
+        FileTransfert,
+        WebBrowser
+    }
+}

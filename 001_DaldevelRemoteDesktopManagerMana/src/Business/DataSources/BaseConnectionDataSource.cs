@@ -1,0 +1,9 @@
+namespace Daldevel.RemoteDesktopManager.Business.DataSources
+{
+    public class BaseConnectionDataSource
+    {
+        public DataSourceType DataSourceType { get; set; }
+
+        public string OnlineBackupDataSourceName { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Daldevel.RemoteDesktopManager.Business.Entities
+{
+    public enum BackupCleanUpOptions
+    {
+        Remove,
+        Reencypt
+    }
+}

@@ -1,0 +1,10 @@
+namespace Daldevel.RemoteDesktopManager.Business
+{
+    public enum OnePasswordWebEndpoint
+    {
+        Canada,
+        UnitedStates,
+        Europe,
+        SanFrancisco
+    }
+}

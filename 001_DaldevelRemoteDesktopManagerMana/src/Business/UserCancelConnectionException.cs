@@ -1,0 +1,8 @@
+using System;
+
+namespace Daldevel.RemoteDesktopManager.Business
+{
+    public class UserCancelConnectionException : Exception
+    {
+    }
+}

@@ -1,0 +1,95 @@
+using Daldevel.RemoteDesktopManager.Business;
+using Daldevel.RemoteDesktopManager.Business.Entities;
+using Daldevel.RemoteDesktopManager.Managers;
+using OnePasswordManagement;
+using PasswordManagerAccess.Duo;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Daldevel.RemoteDesktopManager.Kernel
+{
+    public static class UIService
+    {
+        private static readonly (string, DialogResult)[] okCancel = { ("OK", DialogResult.OK), ("Cancel", DialogResult.Cancel) };
+
+        public static (bool Canceled, string Passphrase) ShowOnePasswordLogin(string databaseName)
+        {
+            var label = new Label { Text = databaseName, AutoSize = true };
+            var passphrase = new TextBox { PasswordChar = '*', Width = 300 };
+            using (var dialog = new DialogForm("1Password", new Control[] { label, passphrase }, okCancel))
+            {
+                return (dialog.ShowDialog() != DialogResult.OK, passphrase.Text);
+            }
+        }
+
+        /// <summary>
+        /// Lists the items of the entry's data folder.
+        /// </summary>
+        public static (bool Canceled, string UuId) ShowSelectOnePasswordEntry(CredentialsConnection credentialsConnection)
+        {
+            var items = new ListBox { Width = 300, Height = 150, DisplayMember = nameof(KeychainItem.Title) };
+            var keychain = OnePasswordManager.GetKeyChain(credentialsConnection);
+            if (keychain != null)
+            {
+                items.Items.AddRange(keychain.Items);
+            }
+
+            using (var dialog = new DialogForm("1Password", new Control[] { items }, okCancel))
+            {
+                var canceled = dialog.ShowDialog() != DialogResult.OK || items.SelectedItem == null;
+                return (canceled, (items.SelectedItem as KeychainItem)?.Uuid);
+            }
+        }
+
+        public static void ShowMessage(string message)
+        {
+            MessageBox.Show(message, ApplicationManager.ApplicationName);
+        }
+
+        /// <summary>
+        /// When showFactors is false, the device's first factor is taken.
+        /// </summary>
+        public static (bool Canceled, DuoDevice DuoDevice, DuoFactor DuoFactor) ShowPasswordManagerAccessDuo2FA(DuoDevice[] devices, bool showFactors)
+        {
+            var deviceList = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = nameof(DuoDevice.Name), Width = 300 };
+            var factorList = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 300, Visible = showFactors };
+            deviceList.SelectedIndexChanged += (sender, e) =>
+            {
+                factorList.Items.Clear();
+                factorList.Items.AddRange(((DuoDevice)deviceList.SelectedItem).Factors.Cast<object>().ToArray());
+                factorList.SelectedIndex = factorList.Items.Count > 0 ? 0 : -1;
+            };
+            deviceList.Items.AddRange(devices);
+            deviceList.SelectedIndex = devices.Length > 0 ? 0 : -1;
+
+            using (var dialog = new DialogForm("Duo", new Control[] { deviceList, factorList }, okCancel))
+            {
+                var canceled = dialog.ShowDialog() != DialogResult.OK || deviceList.SelectedItem == null || factorList.SelectedItem == null;
+                return (canceled, deviceList.SelectedItem as DuoDevice, factorList.SelectedItem is DuoFactor factor ? factor : default);
+            }
+        }
+
+        public static (bool Canceled, string Result, bool Remember) ShowPasswordManagementTwoFactorLogin(PasswordManagerAccessTwoFactorMode mode, bool rememberMeVisible)
+        {
+            var text = mode == PasswordManagerAccessTwoFactorMode.DuoSecurity ? "Enter the Duo passcode" : "Enter the code of your authenticator app";
+            var label = new Label { Text = text, AutoSize = true };
+            var code = new TextBox { Width = 300 };
+            var remember = new CheckBox { Text = "Remember this device", AutoSize = true, Visible = rememberMeVisible };
+            using (var dialog = new DialogForm("Two-factor authentication", new Control[] { label, code, remember }, okCancel))
+            {
+                return (dialog.ShowDialog() != DialogResult.OK, code.Text, remember.Checked);
+            }
+        }
+
+        public static (bool Canceled, BackupCleanUpOptions Option) ShowSelectBackupCleanUpOption()
+        {
+            var label = new Label { Text = "The online backup holds backups in the old format.", AutoSize = true };
+            var remove = new RadioButton { Text = "Remove the old backups", AutoSize = true, Checked = true };
+            var reencrypt = new RadioButton { Text = "Re-encrypt the old backups with the backup password", AutoSize = true };
+            using (var dialog = new DialogForm("Online backup", new Control[] { label, remove, reencrypt }, okCancel))
+            {
+                return (dialog.ShowDialog() != DialogResult.OK, reencrypt.Checked ? BackupCleanUpOptions.Reencypt : BackupCleanUpOptions.Remove);
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the Daldevel.Analytics library: receives the client's errors.
+namespace Daldevel.Analytics.ErrorHandling
+{
+    public interface IErrorHandler
+    {
+        void HandleError(AnalyticsException ex);
+    }
+}

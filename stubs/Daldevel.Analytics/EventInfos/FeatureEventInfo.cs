@@ -1,0 +1,19 @@
+// Stand-in for the Daldevel.Analytics library: a feature that was used.
+namespace Daldevel.Analytics.EventInfos
+{
+    public class FeatureEventInfo
+    {
+        public FeatureEventInfo(string featureType, string featureSubtype, string featureSubtype2)
+        {
+            FeatureType = featureType;
+            FeatureSubtype = featureSubtype;
+            FeatureSubtype2 = featureSubtype2;
+        }
+
+        public string FeatureType { get; }
+
+        public string FeatureSubtype { get; }
+
+        public string FeatureSubtype2 { get; }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for the Daldevel.Analytics library: a general event such as the application start.
+namespace Daldevel.Analytics.EventInfos
+{
+    public class GeneralEventInfo
+    {
+        public GeneralEventInfo(DeviceEventInfo device, GeneralEventType eventType)
+        {
+            Device = device;
+            EventType = eventType.ToString();
+        }
+
+        public DeviceEventInfo Device { get; }
+
+        public string EventType { get; }
+    }
+}

@@ -1,0 +1,206 @@
+// Stand-in for the online backup service and its client proxy. Each data source's history lives
+// in a folder under the one that the environment variable ONLINE_BACKUP_FOLDER names (else one
+// under the user's application data): history.json for the entries, ID.bak for each one's data.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+
+namespace Daldevel.RemoteDesktopManager.Rpc
+{
+    public class CloudWebProxy
+    {
+        private static readonly object sync = new object();
+
+        private bool logged;
+
+        private static string Folder
+        {
+            get
+            {
+                var folder = Environment.GetEnvironmentVariable("ONLINE_BACKUP_FOLDER");
+                return string.IsNullOrEmpty(folder) ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "OnlineBackup") : folder;
+            }
+        }
+
+        /// <summary>
+        /// Signs in; refused when the service's folder can't be had.
+        /// </summary>
+        public bool Login()
+        {
+            try
+            {
+                Directory.CreateDirectory(Folder);
+                logged = true;
+            }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+            {
+                logged = false;
+            }
+
+            return logged;
+        }
+
+        public RDMOSaveBackupResult SaveBackupHistory(RDMOSaveBackupInfo info, byte[] data)
+        {
+            lock (sync)
+            {
+                if (!logged)
+                {
+                    return RDMOSaveBackupResult.Unauthorized;
+                }
+
+                var history = ReadHistory(info.DataSourceName);
+                var entry = new RDMOBackupHistory
+                {
+                    ID = history.Count == 0 ? 1 : history.Max(h => h.ID) + 1,
+                    Date = DateTime.UtcNow,
+                    MachineName = info.MachineName,
+                    UserName = info.UserName,
+                    EntryCount = info.EntryCount,
+                    ItemCount = info.ItemCount,
+                    ManualBackup = info.ManualBackup,
+                    Star = info.Star
+                };
+                Directory.CreateDirectory(DataSourceFolder(info.DataSourceName));
+                File.WriteAllBytes(DataPath(info.DataSourceName, entry.ID), data);
+                history.Add(entry);
+                WriteHistory(info.DataSourceName, history);
+                return RDMOSaveBackupResult.Success;
+            }
+        }
+
+        public string[] GetBackupDataSources()
+        {
+            lock (sync)
+            {
+                if (!logged || !Directory.Exists(Folder))
+                {
+                    return null;
+                }
+
+                return Directory.GetDirectories(Folder).Select(d => Uri.UnescapeDataString(Path.GetFileName(d))).OrderBy(n => n).ToArray();
+            }
+        }
+
+        /// <summary>
+        /// Newest first.
+        /// </summary>
+        public RDMOBackupHistory[] GetBackupHistory(string dataSourceName)
+        {
+            lock (sync)
+            {
+                return logged ? ReadHistory(dataSourceName).OrderByDescending(h => h.ID).ToArray() : null;
+            }
+        }
+
+        public byte[] RestoreBackupHistory(string dataSourceName, int id)
+        {
+            lock (sync)
+            {
+                var path = DataPath(dataSourceName, id);
+                return logged && File.Exists(path) ? File.ReadAllBytes(path) : null;
+            }
+        }
+
+        public RDMOSaveBackupResult UpdateBackupHistory(RDMOUpdateBackupInfo info, byte[] data)
+        {
+            return Update(info.DataSourceName, info.ID, entry => File.WriteAllBytes(DataPath(info.DataSourceName, info.ID), data));
+        }
+
+        public RDMOSaveBackupResult SaveBackupHistoryNote(string dataSourceName, int id, string note)
+        {
+            return Update(dataSourceName, id, entry => entry.Note = note);
+        }
+
+        public RDMOSaveBackupResult StarBackupHistory(string dataSourceName, int id, bool star)
+        {
+            return Update(dataSourceName, id, entry => entry.Star = star);
+        }
+
+        public Task<SaveResult> DeleteBackup(string dataSourceName)
+        {
+            lock (sync)
+            {
+                if (!logged)
+                {
+                    return Task.FromResult(SaveResult.Unauthorized);
+                }
+
+                if (!Directory.Exists(DataSourceFolder(dataSourceName)))
+                {
+                    return Task.FromResult(SaveResult.NotFound);
+                }
+
+                Directory.Delete(DataSourceFolder(dataSourceName), true);
+                return Task.FromResult(SaveResult.Success);
+            }
+        }
+
+        public Task<SaveResult> DeleteBackupHistory(string dataSourceName, int id)
+        {
+            lock (sync)
+            {
+                if (!logged)
+                {
+                    return Task.FromResult(SaveResult.Unauthorized);
+                }
+
+                var history = ReadHistory(dataSourceName);
+                if (history.RemoveAll(h => h.ID == id) == 0)
+                {
+                    return Task.FromResult(SaveResult.NotFound);
+                }
+
+                File.Delete(DataPath(dataSourceName, id));
+                WriteHistory(dataSourceName, history);
+                return Task.FromResult(SaveResult.Success);
+            }
+        }
+
+        private RDMOSaveBackupResult Update(string dataSourceName, int id, Action<RDMOBackupHistory> change)
+        {
+            lock (sync)
+            {
+                if (!logged)
+                {
+                    return RDMOSaveBackupResult.Unauthorized;
+                }
+
+                var history = ReadHistory(dataSourceName);
+                var entry = history.FirstOrDefault(h => h.ID == id);
+                if (entry == null)
+                {
+                    return RDMOSaveBackupResult.Error;
+                }
+
+                change(entry);
+                WriteHistory(dataSourceName, history);
+                return RDMOSaveBackupResult.Success;
+            }
+        }
+
+        private static string DataSourceFolder(string dataSourceName)
+        {
+            return Path.Combine(Folder, Uri.EscapeDataString(dataSourceName));
+        }
+
+        private static string DataPath(string dataSourceName, int id)
+        {
+            return Path.Combine(DataSourceFolder(dataSourceName), id + ".bak");
+        }
+
+        private static List<RDMOBackupHistory> ReadHistory(string dataSourceName)
+        {
+            var path = Path.Combine(DataSourceFolder(dataSourceName), "history.json");
+            return File.Exists(path) ? JsonConvert.DeserializeObject<List<RDMOBackupHistory>>(File.ReadAllText(path)) : new List<RDMOBackupHistory>();
+        }
+
+        private static void WriteHistory(string dataSourceName, List<RDMOBackupHistory> history)
+        {
+            File.WriteAllText(Path.Combine(DataSourceFolder(dataSourceName), "history.json"), JsonConvert.SerializeObject(history));
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the online backup service's client: the history entry whose data is replaced.
+namespace Daldevel.RemoteDesktopManager.Rpc
+{
+    public class RDMOUpdateBackupInfo
+    {
+        public string DataSourceName { get; set; }
+
+        public int ID { get; set; }
+    }
+}

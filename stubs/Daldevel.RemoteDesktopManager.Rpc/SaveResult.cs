@@ -1,0 +1,19 @@
+// Stand-in for the online backup service's client: the service's own answer codes.
+namespace Daldevel.RemoteDesktopManager.Rpc
+{
+    public enum SaveResult
+    {
+        Success,
+        NotFound,
+        Unauthorized,
+        Forbidden,
+        Error,
+        Success_NotificationFailed,
+        Conflict,
+        NotUpdated,
+        Disabled,
+        TooManyRequest,
+        TooBig,
+        UnsupportedMediaType
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for the Daldevel.Utils library: array helpers.
+namespace Daldevel.Utils
+{
+    public static class ArrayUtils
+    {
+        public static bool IsNullOrEmpty<T>(T[] array)
+        {
+            return array == null || array.Length == 0;
+        }
+    }
+}

@@ -1,0 +1,19 @@
+// Stand-in for the PasswordManagerAccess library: the Duo device and factor the user chose.
+namespace PasswordManagerAccess.Duo
+{
+    public class DuoChoice
+    {
+        public DuoChoice(DuoDevice device, DuoFactor factor, bool rememberMe)
+        {
+            Device = device;
+            Factor = factor;
+            RememberMe = rememberMe;
+        }
+
+        public DuoDevice Device { get; }
+
+        public DuoFactor Factor { get; }
+
+        public bool RememberMe { get; }
+    }
+}

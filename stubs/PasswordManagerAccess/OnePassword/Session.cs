@@ -1,0 +1,13 @@
+// Stand-in for the PasswordManagerAccess library: a signed-in account.
+namespace PasswordManagerAccess.OnePassword
+{
+    public class Session
+    {
+        internal Session(Account account)
+        {
+            Account = account;
+        }
+
+        internal Account Account { get; }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the PasswordManagerAccess library: a vault of an account.
+namespace PasswordManagerAccess.OnePassword
+{
+    public class VaultInfo
+    {
+        public string Id { get; set; }
+
+        public string Name { get; set; }
+    }
+}
