@@ -21,7 +21,7 @@ namespace Daldevel.RemoteDesktopManager.Managers
 
         public static void ShowErrorMessage(string message)
         {
-            MessageBox.Show(message, ApplicationManager.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            UIService.ShowMessage(message);
         }
     }
 }

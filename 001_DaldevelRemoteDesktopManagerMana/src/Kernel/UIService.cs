@@ -43,29 +43,26 @@ namespace Daldevel.RemoteDesktopManager.Kernel
 
         public static void ShowMessage(string message)
         {
-            MessageBox.Show(message, ApplicationManager.ApplicationName);
+            using (var dialog = new DialogForm(ApplicationManager.ApplicationName, new Control[] { new Label { Text = message, AutoSize = true } }, ("OK", DialogResult.OK)))
+            {
+                dialog.ShowDialog();
+            }
         }
 
         /// <summary>
-        /// When showFactors is false, the device's first factor is taken.
+        /// Lists each device's factors; when showFactors is false, only its first.
         /// </summary>
         public static (bool Canceled, DuoDevice DuoDevice, DuoFactor DuoFactor) ShowPasswordManagerAccessDuo2FA(DuoDevice[] devices, bool showFactors)
         {
-            var deviceList = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = nameof(DuoDevice.Name), Width = 300 };
-            var factorList = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 300, Visible = showFactors };
-            deviceList.SelectedIndexChanged += (sender, e) =>
-            {
-                factorList.Items.Clear();
-                factorList.Items.AddRange(((DuoDevice)deviceList.SelectedItem).Factors.Cast<object>().ToArray());
-                factorList.SelectedIndex = factorList.Items.Count > 0 ? 0 : -1;
-            };
-            deviceList.Items.AddRange(devices);
-            deviceList.SelectedIndex = devices.Length > 0 ? 0 : -1;
+            var choices = devices.SelectMany(d => d.Factors.Take(showFactors ? d.Factors.Length : 1).Select(f => (Device: d, Factor: f))).ToArray();
+            var choiceList = new ListBox { Width = 300, Height = 100 };
+            choiceList.Items.AddRange(choices.Select(c => $"{c.Device.Name}: {c.Factor}").ToArray());
+            choiceList.SelectedIndex = choices.Length > 0 ? 0 : -1;
 
-            using (var dialog = new DialogForm("Duo", new Control[] { deviceList, factorList }, okCancel))
+            using (var dialog = new DialogForm("Duo", new Control[] { choiceList }, okCancel))
             {
-                var canceled = dialog.ShowDialog() != DialogResult.OK || deviceList.SelectedItem == null || factorList.SelectedItem == null;
-                return (canceled, deviceList.SelectedItem as DuoDevice, factorList.SelectedItem is DuoFactor factor ? factor : default);
+                var canceled = dialog.ShowDialog() != DialogResult.OK || choiceList.SelectedIndex < 0;
+                return canceled ? (true, null, default) : (false, choices[choiceList.SelectedIndex].Device, choices[choiceList.SelectedIndex].Factor);
             }
         }
 

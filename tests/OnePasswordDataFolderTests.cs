@@ -1,0 +1,84 @@
+using Core;
+using Daldevel.RemoteDesktopManager.Business;
+using Daldevel.RemoteDesktopManager.Managers;
+using Daldevel.RemoteDesktopManager.Properties;
+using Daldevel.Utils;
+using System;
+using System.IO;
+using Xunit;
+using static Tests.DialogAnswers;
+
+namespace Tests
+{
+    public class OnePasswordDataFolderTests
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+
+        public OnePasswordDataFolderTests()
+        {
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "items.json"), $"{{ 'PasswordHash': '{UnsafeEncryptionUtils.CreateSHAHash("master")}', 'Items': [ {{ 'Uuid': 'u1', 'Title': 'Router', 'Username': 'admin', 'Password': 'secret' }} ] }}");
+        }
+
+        [Fact]
+        public void PasswordCacheAddsAndReplaces()
+        {
+            OnePasswordManager.AddDatabasePassword(folder, "old".ToSecureString());
+            OnePasswordManager.AddDatabasePassword(folder, "new".ToSecureString());
+            Assert.Equal("new", OnePasswordManager.GetDatabasePassword(folder).SecureStringToString());
+            Assert.True(OnePasswordManager.HasDatabasePassword(folder));
+            Assert.Null(OnePasswordManager.GetDatabasePassword(folder + "x"));
+        }
+
+        [Fact]
+        public void GetKeyChainExpandsThePathAndRefusesAWrongPasswordOrMissingFolder()
+        {
+            Environment.SetEnvironmentVariable("ONEPASSWORD_TEST_FOLDER", folder);
+            Assert.True(OnePasswordManager.GetKeyChain("%ONEPASSWORD_TEST_FOLDER%", "master").TryGetItem("u1", out _));
+            Assert.Null(OnePasswordManager.GetKeyChain(folder, "wrong"));
+            Assert.Null(OnePasswordManager.GetKeyChain(folder + "x", "master"));
+        }
+
+        [Fact]
+        public void GetKeyChainPromptsOnceThenUsesTheCache()
+        {
+            using (var dialogs = new DialogAnswers(Click("OK", "master"), Click("Cancel")))
+            {
+                Assert.NotNull(OnePasswordManager.GetKeyChain(folder));
+                Assert.NotNull(OnePasswordManager.GetKeyChain(folder));
+                Assert.Null(OnePasswordManager.GetKeyChain(folder + "x"));
+                Assert.Equal(2, dialogs.Seen.Count);
+            }
+        }
+
+        [Fact]
+        public void GetKeyChainOfAnEntryUsesItsPasswordOrPrompts()
+        {
+            var stored = new CredentialsConnection { OnePasswordDatabase = folder, OnePasswordDatabasePassword = "master" };
+            var prompted = new CredentialsConnection { OnePasswordDatabase = folder, OnePasswordDatabasePassword = "master", OnePasswordAlwaysPromptForPassword = true };
+            using (var dialogs = new DialogAnswers(Click("OK", "master")))
+            {
+                Assert.NotNull(OnePasswordManager.GetKeyChain(stored));
+                Assert.Empty(dialogs.Seen);
+                Assert.NotNull(OnePasswordManager.GetKeyChain(prompted));
+                Assert.Single(dialogs.Seen);
+                Assert.Null(OnePasswordManager.GetKeyChain(new CredentialsConnection()));
+            }
+        }
+
+        [Fact]
+        public void SelectOnePasswordEntryReturnsTheChosenItemOrTellsItIsGone()
+        {
+            var entry = new CredentialsConnection { OnePasswordDatabase = folder, OnePasswordDatabasePassword = "master" };
+            using (var dialogs = new DialogAnswers(Click("OK", "Router"), Click("Cancel"), Click("OK")))
+            {
+                Assert.Equal("admin", OnePasswordManager.SelectOnePasswordEntry(entry).Username);
+                Assert.Null(OnePasswordManager.SelectOnePasswordEntry(entry));
+                Assert.Contains(MsgResources.UnableToLoadOnePasswordEntryHasItBeenDeleted, dialogs.Seen[2]);
+                entry.OnePasswordDatabasePassword = "wrong";
+                Assert.Null(OnePasswordManager.SelectOnePasswordEntry(entry));
+                Assert.Equal(3, dialogs.Seen.Count);
+            }
+        }
+    }
+}
