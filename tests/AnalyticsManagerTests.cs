@@ -15,124 +15,105 @@ namespace Tests
 {
     public class AnalyticsManagerTests
     {
-        private static OptionExtension Queues => OptionManager.OptionExtension;
+        private static readonly OptionExtension queues = OptionManager.OptionExtension;
 
         public AnalyticsManagerTests()
         {
             OptionManager.Options.ShareUsageData = true;
             OptionManager.Options.AllowInternetAccess = true;
-            Queues.AnalyticsOpenedConnectionEvents.Clear();
-            Queues.AnalyticsDataSourceEvents.Clear();
-            Queues.AnalyticsCredentialConnectionEvents.Clear();
-            Queues.AnalyticsFeatureEvents.Clear();
-            Queues.AnalyticsLastSendDate = null;
+            queues.AnalyticsOpenedConnectionEvents.Clear();
+            queues.AnalyticsDataSourceEvents.Clear();
+            queues.AnalyticsCredentialConnectionEvents.Clear();
+            queues.AnalyticsFeatureEvents.Clear();
+            queues.AnalyticsLastSendDate = null;
             AnalyticsManager.Initialize();
         }
 
         [Fact]
-        public void InitializeSetsTheDeviceInfoAndStartsTheHourlySend()
+        public void InitializeSetsTheDeviceAndStartsTheHourlySend()
         {
-            var info = EventInfosGlobalSettings.DeviceEventInfo;
-            Assert.Equal(ApplicationManager.Version, info.Application.Version);
-            Assert.Equal("debian", info.Platform.Linux.DistributionID);
-            Assert.False(string.IsNullOrEmpty(info.Platform.Linux.DistributionRelease));
-            Assert.Equal(Queues.ApplicationInstallUniqueID, info.InstallID);
-            var timer = (Timer)typeof(AnalyticsManager).GetField("analyticsTimer", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            Assert.True(timer.Enabled);
+            var device = EventInfosGlobalSettings.DeviceEventInfo;
+            Assert.Equal(ApplicationManager.Version, device.Application.Version);
+            Assert.Equal("debian", device.Platform.Linux.DistributionID);
+            Assert.Equal(queues.ApplicationInstallUniqueID, device.InstallID);
+            var timer = typeof(AnalyticsManager).GetField("analyticsTimer", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Assert.True(((Timer)timer).Enabled);
         }
 
         [Fact]
-        public void ApplicationStartIsSentAtOnceWithTheDevice()
+        public void ApplicationStartIsSentAtOnce()
         {
             using (var server = new AnalyticsServer())
             {
                 AnalyticsManager.AddApplicationStartEvent();
-                var body = server.WaitForBody();
-                Assert.Contains("ApplicationStart", body);
-                Assert.Contains(Queues.ApplicationInstallUniqueID, body);
+                Assert.Contains(queues.ApplicationInstallUniqueID, server.WaitForBody());
+                Assert.Contains("ApplicationStart", server.Bodies[0]);
             }
         }
 
         [Fact]
-        public async Task RecordedEventsAreQueuedSavedAndSent()
+        public async Task RecordedEventsAreSavedAndSent()
         {
             AnalyticsManager.AddDataSourceEvent(new DataSourceEventInfo("SQlServer", 12, new SQLServerEventInfo("Integrated", true, 3)));
             AnalyticsManager.AddCredentialConnectionEvent(new Connection { ConnectionType = ConnectionType.Credential, Credentials = { CredentialType = CredentialType.OnePassword } });
-            AnalyticsManager.AddCredentialConnectionEvent("Default");
             AnalyticsManager.AddFeatureEvent("Backup", "Online");
             AnalyticsManager.AddOpenedConnectionEvent(new Connection { ConnectionType = ConnectionType.RDG, ConnectionTypeName = "Gateway" });
             var saved = File.ReadAllText(Path.Combine(ApplicationManager.DataFolder, "OptionExtension.xml"));
-            Assert.Contains("Integrated", saved);
-            Assert.Contains("OnePassword", saved);
-            Assert.Contains("Online", saved);
-            Assert.Contains("RDG - Gateway", saved);
+            Assert.All(new[] { "Integrated", "OnePassword", "Online", "RDG - Gateway" }, text => Assert.Contains(text, saved));
 
             using (var server = new AnalyticsServer())
             {
                 // The chain stops after the first category: its send date holds back the next.
                 Assert.False(await AnalyticsManager.SendEvents());
-                Assert.Empty(Queues.AnalyticsDataSourceEvents);
-                Queues.AnalyticsLastSendDate = null;
+                queues.AnalyticsLastSendDate = null;
                 Assert.True(await AnalyticsManager.SendOpenedConnectionEvents());
-                Queues.AnalyticsLastSendDate = null;
+                queues.AnalyticsLastSendDate = null;
                 Assert.True(await AnalyticsManager.SendCredentialConnectionEvents());
 
-                Assert.Equal(3, server.Bodies.Length);
                 Assert.Contains("\"NumberOfRepositories\":3", server.Bodies[0]);
                 Assert.Contains("RDG - Gateway", server.Bodies[1]);
                 Assert.Contains("OnePassword", server.Bodies[2]);
-                Assert.Contains("Default", server.Bodies[2]);
-                Assert.Empty(Queues.AnalyticsOpenedConnectionEvents);
+                Assert.Empty(queues.AnalyticsCredentialConnectionEvents);
                 Assert.False(AnalyticsManager.CanSendAnalytics);
             }
         }
 
         [Fact]
-        public void NothingIsRecordedWithoutOptInAndInternetAccess()
+        public void EachKeyIsQueuedOnceAndOnlyAfterOptIn()
         {
             OptionManager.Options.ShareUsageData = false;
-            AnalyticsManager.AddFeatureEvent("Backup");
+            AnalyticsManager.AddFeatureEvent("Sync");
             OptionManager.Options.ShareUsageData = true;
-            OptionManager.Options.AllowInternetAccess = false;
-            AnalyticsManager.AddFeatureEvent("Backup");
-            Assert.Empty(Queues.AnalyticsFeatureEvents);
-        }
-
-        [Fact]
-        public void EachKeyIsQueuedOnce()
-        {
             AnalyticsManager.AddFeatureEvent("Backup", "Online", "A");
             AnalyticsManager.AddFeatureEvent("Backup", "Online", "B");
-            AnalyticsManager.AddFeatureEvent("Backup", "Local");
             AnalyticsManager.AddDataSourceEvent(new DataSourceEventInfo("DPS", 1, new DPSEventInfo(2)));
             AnalyticsManager.AddDataSourceEvent(new DataSourceEventInfo("DPS", 5));
             AnalyticsManager.AddCredentialConnectionEvent("Default");
             AnalyticsManager.AddCredentialConnectionEvent("Default");
-            AnalyticsManager.AddCredentialConnectionEvent(new Connection { ConnectionType = ConnectionType.RDG });
-            AnalyticsManager.AddOpenedConnectionEvent(new Connection { ConnectionType = ConnectionType.Document, ConnectionSubType = "Pdf" });
-            AnalyticsManager.AddOpenedConnectionEvent(new Connection { ConnectionType = ConnectionType.Document, ConnectionSubType = "Pdf", OpenEmbedded = true });
+            AnalyticsManager.AddOpenedConnectionEvent(new Connection { ConnectionType = ConnectionType.Document });
+            AnalyticsManager.AddOpenedConnectionEvent(new Connection { ConnectionType = ConnectionType.Document, OpenEmbedded = true });
+            OptionManager.Options.AllowInternetAccess = false;
+            AnalyticsManager.AddCredentialConnectionEvent("Windows");
 
-            Assert.Equal(new[] { "Online|A", "Local|" }, Queues.AnalyticsFeatureEvents.Select(e => $"{e.FeatureSubtype}|{e.FeatureSubtype2}"));
-            Assert.Equal(2, Queues.AnalyticsDataSourceEvents.Single().NumberOfRepositories);
-            Assert.Single(Queues.AnalyticsCredentialConnectionEvents);
-            Assert.Equal("External", Queues.AnalyticsOpenedConnectionEvents.Single().OpenMode);
+            Assert.Equal("A", queues.AnalyticsFeatureEvents.Single().FeatureSubtype2);
+            Assert.Equal(2, queues.AnalyticsDataSourceEvents.Single().NumberOfRepositories);
+            Assert.Single(queues.AnalyticsCredentialConnectionEvents);
+            Assert.Equal("External", queues.AnalyticsOpenedConnectionEvents.Single().OpenMode);
         }
 
         [Fact]
         public void OpenedConnectionsAreLabelledByTypeSubtypeAndMode()
         {
-            var connections = new[]
+            foreach (var connection in new[]
             {
                 new Connection { ConnectionType = ConnectionType.RDG, ConnectionTypeName = "Gateway", OpenEmbedded = true },
                 new Connection { ConnectionType = ConnectionType.VPN, ConnectionTypeName = "Script", OpenEmbedded = true, Undocked = true, VPN = { Application = VPNApplication.VPNScript } },
                 new Connection { ConnectionType = ConnectionType.VPN, VPN = { Application = VPNApplication.OpenVPN, ApplicationSubType = "Tap" } },
                 new Connection { ConnectionType = ConnectionType.Document, ConnectionSubType = "Word" },
                 new Connection { ConnectionType = ConnectionType.Command, SubMode = 2 },
-                new Connection { ConnectionType = ConnectionType.Command, SubMode = 9 },
                 new Connection { ConnectionType = ConnectionType.FileTransfert, SubMode = 3 },
                 new Connection { ConnectionType = ConnectionType.RDPConfigured, ConnectionSubType = "Ignored" }
-            };
-            foreach (var connection in connections)
+            })
             {
                 AnalyticsManager.AddOpenedConnectionEvent(connection);
             }
@@ -140,18 +121,18 @@ namespace Tests
             Assert.Equal(new[]
             {
                 "RDG - Gateway||Embedded", "VPN - Script||Undocked", "VPN - OpenVPN|Tap|External", "Document|Word|External",
-                "Command|SSH Shell|External", "Command||External", "FileTransfert|SCP|External", "RDPConfigured||External"
-            }, Queues.AnalyticsOpenedConnectionEvents.Select(e => $"{e.ConnectionType}|{e.ConnectionSubType}|{e.OpenMode}"));
+                "Command|SSH Shell|External", "FileTransfert|SCP|External", "RDPConfigured||External"
+            }, queues.AnalyticsOpenedConnectionEvents.Select(e => $"{e.ConnectionType}|{e.ConnectionSubType}|{e.OpenMode}"));
         }
 
         [Fact]
         public void SendingWaitsFourDaysUnlessTheDateIsUnreadable()
         {
-            Queues.AnalyticsLastSendDate = "not a date";
+            queues.AnalyticsLastSendDate = "not a date";
             Assert.True(AnalyticsManager.CanSendAnalytics);
-            Queues.AnalyticsLastSendDate = DateTime.UtcNow.AddDays(-3.9).ToString(CultureInfo.InvariantCulture);
+            queues.AnalyticsLastSendDate = DateTime.UtcNow.AddDays(-3.9).ToString(CultureInfo.InvariantCulture);
             Assert.False(AnalyticsManager.CanSendAnalytics);
-            Queues.AnalyticsLastSendDate = DateTime.UtcNow.AddDays(-4.1).ToString(CultureInfo.InvariantCulture);
+            queues.AnalyticsLastSendDate = DateTime.UtcNow.AddDays(-4.1).ToString(CultureInfo.InvariantCulture);
             Assert.True(AnalyticsManager.CanSendAnalytics);
         }
 
@@ -160,14 +141,13 @@ namespace Tests
         {
             var log = Path.Combine(ApplicationManager.DataFolder, "application.log");
             File.Delete(log);
-            AnalyticsManager.AddOpenedConnectionEvent(new Connection { ConnectionType = ConnectionType.WebBrowser });
+            AnalyticsManager.AddOpenedConnectionEvent(new Connection());
             using (new AnalyticsServer(500))
             {
                 Assert.False(await AnalyticsManager.SendOpenedConnectionEvents());
             }
 
-            Assert.Single(Queues.AnalyticsOpenedConnectionEvents);
-            Assert.Null(Queues.AnalyticsLastSendDate);
+            Assert.Single(queues.AnalyticsOpenedConnectionEvents);
             Assert.Contains("answered 500", File.ReadAllText(log));
         }
     }

@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -15,7 +15,7 @@ namespace Tests
     internal sealed class AnalyticsServer : IDisposable
     {
         private readonly HttpListener listener = new HttpListener();
-        private readonly List<string> bodies = new List<string>();
+        private readonly ConcurrentQueue<string> bodies = new ConcurrentQueue<string>();
 
         public AnalyticsServer(int status = 200)
         {
@@ -31,39 +31,18 @@ namespace Tests
                 while (listener.IsListening)
                 {
                     var context = await listener.GetContextAsync();
-                    using (var reader = new StreamReader(context.Request.InputStream))
-                    {
-                        var body = reader.ReadToEnd();
-                        lock (bodies)
-                        {
-                            bodies.Add(body);
-                        }
-                    }
-
+                    bodies.Enqueue(new StreamReader(context.Request.InputStream).ReadToEnd());
                     context.Response.StatusCode = status;
                     context.Response.Close();
                 }
             });
         }
 
-        public string[] Bodies
-        {
-            get
-            {
-                lock (bodies)
-                {
-                    return bodies.ToArray();
-                }
-            }
-        }
+        public string[] Bodies => bodies.ToArray();
 
         public string WaitForBody()
         {
-            for (var i = 0; i < 100 && Bodies.Length == 0; i++)
-            {
-                Thread.Sleep(100);
-            }
-
+            SpinWait.SpinUntil(() => !bodies.IsEmpty, 10000);
             return Bodies.FirstOrDefault();
         }
 

@@ -21,16 +21,6 @@ namespace Tests
         }
 
         [Fact]
-        public void PasswordCacheAddsAndReplaces()
-        {
-            OnePasswordManager.AddDatabasePassword(folder, "old".ToSecureString());
-            OnePasswordManager.AddDatabasePassword(folder, "new".ToSecureString());
-            Assert.Equal("new", OnePasswordManager.GetDatabasePassword(folder).SecureStringToString());
-            Assert.True(OnePasswordManager.HasDatabasePassword(folder));
-            Assert.Null(OnePasswordManager.GetDatabasePassword(folder + "x"));
-        }
-
-        [Fact]
         public void GetKeyChainExpandsThePathAndRefusesAWrongPasswordOrMissingFolder()
         {
             Environment.SetEnvironmentVariable("ONEPASSWORD_TEST_FOLDER", folder);
@@ -40,7 +30,7 @@ namespace Tests
         }
 
         [Fact]
-        public void GetKeyChainPromptsOnceThenUsesTheCache()
+        public void GetKeyChainPromptsOnceAndCachesThePassword()
         {
             using (var dialogs = new DialogAnswers(Click("OK", "master"), Click("Cancel")))
             {
@@ -49,6 +39,11 @@ namespace Tests
                 Assert.Null(OnePasswordManager.GetKeyChain(folder + "x"));
                 Assert.Equal(2, dialogs.Seen.Count);
             }
+
+            Assert.Equal("master", OnePasswordManager.GetDatabasePassword(folder).SecureStringToString());
+            OnePasswordManager.AddDatabasePassword(folder, "new".ToSecureString());
+            Assert.Equal("new", OnePasswordManager.GetDatabasePassword(folder).SecureStringToString());
+            Assert.False(OnePasswordManager.HasDatabasePassword(folder + "x"));
         }
 
         [Fact]

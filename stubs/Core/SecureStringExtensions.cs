@@ -1,4 +1,4 @@
-// Stand-in for the Core library: SecureString conversions.
+// Stand-in for the Core library.
 using System;
 using System.Runtime.InteropServices;
 using System.Security;

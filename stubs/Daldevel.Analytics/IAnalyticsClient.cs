@@ -1,4 +1,4 @@
-// Stand-in for the Daldevel.Analytics library: sends usage events; true when the server took them.
+// Stand-in for the Daldevel.Analytics library.
 using System.Threading.Tasks;
 using Daldevel.Analytics.EventInfos;
 using Daldevel.Analytics.EventInfos.Connection;

@@ -1,4 +1,4 @@
-// Stand-in for the Daldevel.Analytics library: where and how the OpenSearch client sends.
+// Stand-in for the Daldevel.Analytics library.
 using Daldevel.Analytics.ErrorHandling;
 
 namespace Daldevel.Analytics

@@ -1,4 +1,4 @@
-// Stand-in for the Daldevel.Cryptography library: the cipher text formats.
+// Stand-in for the Daldevel.Cryptography library.
 namespace Daldevel.Cryptography
 {
     public enum CipherTextVersion : byte

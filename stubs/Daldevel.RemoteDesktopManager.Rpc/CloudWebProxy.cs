@@ -1,6 +1,6 @@
 // Stand-in for the online backup service and its client proxy. Each data source's history lives
-// in a folder under the one that the environment variable ONLINE_BACKUP_FOLDER names (else one
-// under the user's application data): history.json for the entries, ID.bak for each one's data.
+// in a folder under the one that ONLINE_BACKUP_FOLDER names (else one in the user's application
+// data): history.json for the entries, ID.bak for each one's data.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -45,17 +45,12 @@ namespace Daldevel.RemoteDesktopManager.Rpc
 
         public RDMOSaveBackupResult SaveBackupHistory(RDMOSaveBackupInfo info, byte[] data)
         {
-            lock (sync)
+            return Call(RDMOSaveBackupResult.Unauthorized, () =>
             {
-                if (!logged)
-                {
-                    return RDMOSaveBackupResult.Unauthorized;
-                }
-
                 var history = ReadHistory(info.DataSourceName);
                 var entry = new RDMOBackupHistory
                 {
-                    ID = history.Count == 0 ? 1 : history.Max(h => h.ID) + 1,
+                    ID = history.Select(h => h.ID).DefaultIfEmpty().Max() + 1,
                     Date = DateTime.UtcNow,
                     MachineName = info.MachineName,
                     UserName = info.UserName,
@@ -69,20 +64,12 @@ namespace Daldevel.RemoteDesktopManager.Rpc
                 history.Add(entry);
                 WriteHistory(info.DataSourceName, history);
                 return RDMOSaveBackupResult.Success;
-            }
+            });
         }
 
         public string[] GetBackupDataSources()
         {
-            lock (sync)
-            {
-                if (!logged || !Directory.Exists(Folder))
-                {
-                    return null;
-                }
-
-                return Directory.GetDirectories(Folder).Select(d => Uri.UnescapeDataString(Path.GetFileName(d))).OrderBy(n => n).ToArray();
-            }
+            return Call(null, () => Directory.GetDirectories(Folder).Select(d => Uri.UnescapeDataString(Path.GetFileName(d))).ToArray());
         }
 
         /// <summary>
@@ -90,19 +77,12 @@ namespace Daldevel.RemoteDesktopManager.Rpc
         /// </summary>
         public RDMOBackupHistory[] GetBackupHistory(string dataSourceName)
         {
-            lock (sync)
-            {
-                return logged ? ReadHistory(dataSourceName).OrderByDescending(h => h.ID).ToArray() : null;
-            }
+            return Call(null, () => ReadHistory(dataSourceName).OrderByDescending(h => h.ID).ToArray());
         }
 
         public byte[] RestoreBackupHistory(string dataSourceName, int id)
         {
-            lock (sync)
-            {
-                var path = DataPath(dataSourceName, id);
-                return logged && File.Exists(path) ? File.ReadAllBytes(path) : null;
-            }
+            return Call(null, () => File.Exists(DataPath(dataSourceName, id)) ? File.ReadAllBytes(DataPath(dataSourceName, id)) : null);
         }
 
         public RDMOSaveBackupResult UpdateBackupHistory(RDMOUpdateBackupInfo info, byte[] data)
@@ -122,53 +102,38 @@ namespace Daldevel.RemoteDesktopManager.Rpc
 
         public Task<SaveResult> DeleteBackup(string dataSourceName)
         {
-            lock (sync)
+            return Task.FromResult(Call(SaveResult.Unauthorized, () =>
             {
-                if (!logged)
-                {
-                    return Task.FromResult(SaveResult.Unauthorized);
-                }
-
                 if (!Directory.Exists(DataSourceFolder(dataSourceName)))
                 {
-                    return Task.FromResult(SaveResult.NotFound);
+                    return SaveResult.NotFound;
                 }
 
                 Directory.Delete(DataSourceFolder(dataSourceName), true);
-                return Task.FromResult(SaveResult.Success);
-            }
+                return SaveResult.Success;
+            }));
         }
 
         public Task<SaveResult> DeleteBackupHistory(string dataSourceName, int id)
         {
-            lock (sync)
+            return Task.FromResult(Call(SaveResult.Unauthorized, () =>
             {
-                if (!logged)
-                {
-                    return Task.FromResult(SaveResult.Unauthorized);
-                }
-
                 var history = ReadHistory(dataSourceName);
                 if (history.RemoveAll(h => h.ID == id) == 0)
                 {
-                    return Task.FromResult(SaveResult.NotFound);
+                    return SaveResult.NotFound;
                 }
 
                 File.Delete(DataPath(dataSourceName, id));
                 WriteHistory(dataSourceName, history);
-                return Task.FromResult(SaveResult.Success);
-            }
+                return SaveResult.Success;
+            }));
         }
 
         private RDMOSaveBackupResult Update(string dataSourceName, int id, Action<RDMOBackupHistory> change)
         {
-            lock (sync)
+            return Call(RDMOSaveBackupResult.Unauthorized, () =>
             {
-                if (!logged)
-                {
-                    return RDMOSaveBackupResult.Unauthorized;
-                }
-
                 var history = ReadHistory(dataSourceName);
                 var entry = history.FirstOrDefault(h => h.ID == id);
                 if (entry == null)
@@ -179,18 +144,23 @@ namespace Daldevel.RemoteDesktopManager.Rpc
                 change(entry);
                 WriteHistory(dataSourceName, history);
                 return RDMOSaveBackupResult.Success;
+            });
+        }
+
+        /// <summary>
+        /// Runs a call of a signed-in client, one at a time.
+        /// </summary>
+        private T Call<T>(T unauthorized, Func<T> call)
+        {
+            lock (sync)
+            {
+                return logged ? call() : unauthorized;
             }
         }
 
-        private static string DataSourceFolder(string dataSourceName)
-        {
-            return Path.Combine(Folder, Uri.EscapeDataString(dataSourceName));
-        }
+        private static string DataSourceFolder(string dataSourceName) => Path.Combine(Folder, Uri.EscapeDataString(dataSourceName));
 
-        private static string DataPath(string dataSourceName, int id)
-        {
-            return Path.Combine(DataSourceFolder(dataSourceName), id + ".bak");
-        }
+        private static string DataPath(string dataSourceName, int id) => Path.Combine(DataSourceFolder(dataSourceName), id + ".bak");
 
         private static List<RDMOBackupHistory> ReadHistory(string dataSourceName)
         {

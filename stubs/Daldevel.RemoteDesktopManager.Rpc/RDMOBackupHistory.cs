@@ -1,4 +1,4 @@
-// Stand-in for the online backup service's client: one saved history entry.
+// Stand-in for the online backup service's client.
 using System;
 
 namespace Daldevel.RemoteDesktopManager.Rpc

@@ -1,4 +1,4 @@
-// Stand-in for the online backup service's client: a new history entry.
+// Stand-in for the online backup service's client.
 namespace Daldevel.RemoteDesktopManager.Rpc
 {
     public class RDMOSaveBackupInfo

@@ -1,4 +1,4 @@
-// Stand-in for the online backup service's client: the answer to a save.
+// Stand-in for the online backup service's client.
 namespace Daldevel.RemoteDesktopManager.Rpc
 {
     public enum RDMOSaveBackupResult

@@ -1,4 +1,4 @@
-// Stand-in for the online backup service's client: the history entry whose data is replaced.
+// Stand-in for the online backup service's client.
 namespace Daldevel.RemoteDesktopManager.Rpc
 {
     public class RDMOUpdateBackupInfo

@@ -1,4 +1,4 @@
-// Stand-in for the online backup service's client: the service's own answer codes.
+// Stand-in for the online backup service's client.
 namespace Daldevel.RemoteDesktopManager.Rpc
 {
     public enum SaveResult

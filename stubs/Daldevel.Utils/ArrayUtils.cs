@@ -1,4 +1,4 @@
-// Stand-in for the Daldevel.Utils library: array helpers.
+// Stand-in for the Daldevel.Utils library.
 namespace Daldevel.Utils
 {
     public static class ArrayUtils

@@ -1,4 +1,4 @@
-// Stand-in for the Daldevel.Utils library: compresses text and bytes.
+// Stand-in for the Daldevel.Utils library.
 using System.IO;
 using System.Text;
 

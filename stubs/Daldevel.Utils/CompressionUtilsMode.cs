@@ -1,4 +1,4 @@
-// Stand-in for the Daldevel.Utils library: the compression formats.
+// Stand-in for the Daldevel.Utils library.
 namespace Daldevel.Utils
 {
     public enum CompressionUtilsMode

@@ -1,4 +1,4 @@
-// Stand-in for the Daldevel.Utils library: the machine and user names.
+// Stand-in for the Daldevel.Utils library.
 using System;
 
 namespace Daldevel.Utils

@@ -1,4 +1,4 @@
-// Stand-in for the Daldevel.Utils library: GZip streams held in memory.
+// Stand-in for the Daldevel.Utils library.
 using System.IO;
 using System.IO.Compression;
 

@@ -1,4 +1,4 @@
-// Stand-in for the Daldevel.Utils library: hashes.
+// Stand-in for the Daldevel.Utils library.
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;

@@ -1,4 +1,4 @@
-// Stand-in for the OnePasswordManagement library: one login of a local 1Password data folder.
+// Stand-in for the OnePasswordManagement library.
 namespace OnePasswordManagement
 {
     public class KeychainItem

@@ -1,4 +1,4 @@
-// Stand-in for the Daldevel.Analytics library: a failed send.
+// Stand-in for the Daldevel.Analytics library.
 using System;
 
 namespace Daldevel.Analytics.ErrorHandling

@@ -1,4 +1,4 @@
-// Stand-in for the Daldevel.Analytics library: receives the client's errors.
+// Stand-in for the Daldevel.Analytics library.
 namespace Daldevel.Analytics.ErrorHandling
 {
     public interface IErrorHandler

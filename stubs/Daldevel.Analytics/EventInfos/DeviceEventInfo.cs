@@ -1,4 +1,4 @@
-// Stand-in for the Daldevel.Analytics library: the device part of each event.
+// Stand-in for the Daldevel.Analytics library.
 using Daldevel.Analytics.EventInfos.System;
 
 namespace Daldevel.Analytics.EventInfos

@@ -1,4 +1,4 @@
-// Stand-in for the Daldevel.Analytics library: the application, platform and install that send.
+// Stand-in for the Daldevel.Analytics library.
 using Daldevel.Analytics.EventInfos.System;
 
 namespace Daldevel.Analytics.EventInfos

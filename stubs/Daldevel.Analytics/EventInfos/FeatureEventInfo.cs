@@ -1,4 +1,4 @@
-// Stand-in for the Daldevel.Analytics library: a feature that was used.
+// Stand-in for the Daldevel.Analytics library.
 namespace Daldevel.Analytics.EventInfos
 {
     public class FeatureEventInfo

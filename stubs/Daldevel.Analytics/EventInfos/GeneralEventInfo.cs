@@ -1,4 +1,4 @@
-// Stand-in for the Daldevel.Analytics library: a general event such as the application start.
+// Stand-in for the Daldevel.Analytics library.
 namespace Daldevel.Analytics.EventInfos
 {
     public class GeneralEventInfo

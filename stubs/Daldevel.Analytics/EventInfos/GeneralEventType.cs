@@ -1,4 +1,4 @@
-// Stand-in for the Daldevel.Analytics library: the kinds of general event.
+// Stand-in for the Daldevel.Analytics library.
 namespace Daldevel.Analytics.EventInfos
 {
     public enum GeneralEventType

@@ -1,4 +1,4 @@
-// Stand-in for the Daldevel.Cryptography library: the Argon2id key derivation settings.
+// Stand-in for the Daldevel.Cryptography library.
 using System;
 using System.IO;
 using System.Security.Cryptography;

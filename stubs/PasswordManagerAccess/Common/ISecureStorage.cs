@@ -1,4 +1,4 @@
-// Stand-in for the PasswordManagerAccess library: where the caller keeps what a sign-in remembers.
+// Stand-in for the PasswordManagerAccess library.
 namespace PasswordManagerAccess.Common
 {
     public interface ISecureStorage

@@ -1,4 +1,4 @@
-// Stand-in for the PasswordManagerAccess library: the Duo device and factor the user chose.
+// Stand-in for the PasswordManagerAccess library.
 namespace PasswordManagerAccess.Duo
 {
     public class DuoChoice

@@ -1,4 +1,4 @@
-// Stand-in for the PasswordManagerAccess library: a Duo device and the factors it offers.
+// Stand-in for the PasswordManagerAccess library.
 namespace PasswordManagerAccess.Duo
 {
     public class DuoDevice

@@ -1,4 +1,4 @@
-// Stand-in for the PasswordManagerAccess library: the ways a Duo device confirms a sign-in.
+// Stand-in for the PasswordManagerAccess library.
 namespace PasswordManagerAccess.Duo
 {
     public enum DuoFactor

@@ -1,4 +1,4 @@
-// Stand-in for the PasswordManagerAccess library: the Duo progress states.
+// Stand-in for the PasswordManagerAccess library.
 namespace PasswordManagerAccess.Duo
 {
     public enum DuoStatus

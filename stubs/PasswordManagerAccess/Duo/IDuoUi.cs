@@ -1,4 +1,4 @@
-// Stand-in for the PasswordManagerAccess library: what a Duo second factor asks of the caller.
+// Stand-in for the PasswordManagerAccess library.
 namespace PasswordManagerAccess.Duo
 {
     public interface IDuoUi

@@ -1,4 +1,4 @@
-// Stand-in for the PasswordManagerAccess library: the application that signs in.
+// Stand-in for the PasswordManagerAccess library.
 namespace PasswordManagerAccess.OnePassword
 {
     public class AppInfo

@@ -1,4 +1,4 @@
-// Stand-in for the PasswordManagerAccess library: an account's sign-in.
+// Stand-in for the PasswordManagerAccess library.
 namespace PasswordManagerAccess.OnePassword
 {
     public class Credentials

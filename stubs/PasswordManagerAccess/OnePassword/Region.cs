@@ -1,4 +1,4 @@
-// Stand-in for the PasswordManagerAccess library: the regions of the account service.
+// Stand-in for the PasswordManagerAccess library.
 namespace PasswordManagerAccess.OnePassword
 {
     public enum Region

@@ -1,4 +1,4 @@
-// Stand-in for the PasswordManagerAccess library: the sign-in domain of each region.
+// Stand-in for the PasswordManagerAccess library.
 namespace PasswordManagerAccess.OnePassword
 {
     public static class RegionExtensions

@@ -1,4 +1,4 @@
-// Stand-in for the PasswordManagerAccess library: a service account's sign-in.
+// Stand-in for the PasswordManagerAccess library.
 namespace PasswordManagerAccess.OnePassword
 {
     public class ServiceAccount

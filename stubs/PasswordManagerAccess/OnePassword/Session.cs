@@ -1,4 +1,4 @@
-// Stand-in for the PasswordManagerAccess library: a signed-in account.
+// Stand-in for the PasswordManagerAccess library.
 namespace PasswordManagerAccess.OnePassword
 {
     public class Session

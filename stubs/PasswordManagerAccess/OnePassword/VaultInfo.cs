@@ -1,4 +1,4 @@
-// Stand-in for the PasswordManagerAccess library: a vault of an account.
+// Stand-in for the PasswordManagerAccess library.
 namespace PasswordManagerAccess.OnePassword
 {
     public class VaultInfo

@@ -1,4 +1,4 @@
-// Stand-in for the Daldevel.Analytics library: a kind of credential entry that was used.
+// Stand-in for the Daldevel.Analytics library.
 namespace Daldevel.Analytics.EventInfos.Connection
 {
     public class CredentialConnectionEventInfo

@@ -1,4 +1,4 @@
-// Stand-in for the Daldevel.Analytics library: a kind of connection that was opened.
+// Stand-in for the Daldevel.Analytics library.
 namespace Daldevel.Analytics.EventInfos.Connection
 {
     public class OpenedConnectionEventInfo

@@ -1,4 +1,4 @@
-// Stand-in for the Daldevel.Analytics library: the DPS detail of a data source event.
+// Stand-in for the Daldevel.Analytics library.
 namespace Daldevel.Analytics.EventInfos.DataSource
 {
     public class DPSEventInfo

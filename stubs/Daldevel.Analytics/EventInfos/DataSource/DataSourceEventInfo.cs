@@ -1,4 +1,4 @@
-// Stand-in for the Daldevel.Analytics library: a data source in use, with the detail of its kind.
+// Stand-in for the Daldevel.Analytics library.
 namespace Daldevel.Analytics.EventInfos.DataSource
 {
     public class DataSourceEventInfo

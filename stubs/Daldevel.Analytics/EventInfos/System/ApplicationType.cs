@@ -1,4 +1,4 @@
-// Stand-in for the Daldevel.Analytics library: the applications that send.
+// Stand-in for the Daldevel.Analytics library.
 namespace Daldevel.Analytics.EventInfos.System
 {
     public enum ApplicationType

@@ -1,4 +1,4 @@
-// Stand-in for the Daldevel.Analytics library: the platform part of the device info.
+// Stand-in for the Daldevel.Analytics library.
 namespace Daldevel.Analytics.EventInfos.System
 {
     public class PlatformEventInfo

@@ -1,4 +1,4 @@
-// Stand-in for the Daldevel.Analytics library: the operating systems.
+// Stand-in for the Daldevel.Analytics library.
 namespace Daldevel.Analytics.EventInfos.System
 {
     public enum PlatformType

@@ -1,4 +1,4 @@
-// Stand-in for the PasswordManagerAccess library: what a second factor asks of the caller.
+// Stand-in for the PasswordManagerAccess library.
 namespace PasswordManagerAccess.OnePassword.Ui
 {
     public interface IUi

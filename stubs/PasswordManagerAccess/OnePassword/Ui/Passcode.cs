@@ -1,4 +1,4 @@
-// Stand-in for the PasswordManagerAccess library: a second-factor answer.
+// Stand-in for the PasswordManagerAccess library.
 namespace PasswordManagerAccess.OnePassword.Ui
 {
     public class Passcode
