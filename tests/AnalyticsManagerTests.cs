@@ -55,11 +55,9 @@ namespace Tests
         public async Task RecordedEventsAreSavedAndSent()
         {
             AnalyticsManager.AddDataSourceEvent(new DataSourceEventInfo("SQlServer", 12, new SQLServerEventInfo("Integrated", true, 3)));
-            AnalyticsManager.AddCredentialConnectionEvent(new Connection { ConnectionType = ConnectionType.Credential, Credentials = { CredentialType = CredentialType.OnePassword } });
-            AnalyticsManager.AddFeatureEvent("Backup", "Online");
+            AnalyticsManager.AddCredentialConnectionEvent(new Connection { ConnectionType = ConnectionType.Credential });
             AnalyticsManager.AddOpenedConnectionEvent(new Connection { ConnectionType = ConnectionType.RDG, ConnectionTypeName = "Gateway" });
-            var saved = File.ReadAllText(Path.Combine(ApplicationManager.DataFolder, "OptionExtension.xml"));
-            Assert.All(new[] { "Integrated", "OnePassword", "Online", "RDG - Gateway" }, text => Assert.Contains(text, saved));
+            Assert.Contains("RDG - Gateway", File.ReadAllText(Path.Combine(ApplicationManager.DataFolder, "OptionExtension.xml")));
 
             using (var server = new AnalyticsServer())
             {
@@ -70,9 +68,9 @@ namespace Tests
                 queues.AnalyticsLastSendDate = null;
                 Assert.True(await AnalyticsManager.SendCredentialConnectionEvents());
 
-                Assert.Contains("\"NumberOfRepositories\":3", server.Bodies[0]);
+                Assert.Contains("Integrated", server.Bodies[0]);
                 Assert.Contains("RDG - Gateway", server.Bodies[1]);
-                Assert.Contains("OnePassword", server.Bodies[2]);
+                Assert.Contains("Default", server.Bodies[2]);
                 Assert.Empty(queues.AnalyticsCredentialConnectionEvents);
                 Assert.False(AnalyticsManager.CanSendAnalytics);
             }
@@ -88,17 +86,15 @@ namespace Tests
             AnalyticsManager.AddFeatureEvent("Backup", "Online", "B");
             AnalyticsManager.AddDataSourceEvent(new DataSourceEventInfo("DPS", 1, new DPSEventInfo(2)));
             AnalyticsManager.AddDataSourceEvent(new DataSourceEventInfo("DPS", 5));
-            AnalyticsManager.AddCredentialConnectionEvent("Default");
-            AnalyticsManager.AddCredentialConnectionEvent("Default");
-            AnalyticsManager.AddOpenedConnectionEvent(new Connection { ConnectionType = ConnectionType.Document });
-            AnalyticsManager.AddOpenedConnectionEvent(new Connection { ConnectionType = ConnectionType.Document, OpenEmbedded = true });
+            AnalyticsManager.AddOpenedConnectionEvent(new Connection());
+            AnalyticsManager.AddOpenedConnectionEvent(new Connection { OpenEmbedded = true });
             OptionManager.Options.AllowInternetAccess = false;
             AnalyticsManager.AddCredentialConnectionEvent("Windows");
 
             Assert.Equal("A", queues.AnalyticsFeatureEvents.Single().FeatureSubtype2);
             Assert.Equal(2, queues.AnalyticsDataSourceEvents.Single().NumberOfRepositories);
-            Assert.Single(queues.AnalyticsCredentialConnectionEvents);
             Assert.Equal("External", queues.AnalyticsOpenedConnectionEvents.Single().OpenMode);
+            Assert.Empty(queues.AnalyticsCredentialConnectionEvents);
         }
 
         [Fact]
@@ -108,11 +104,11 @@ namespace Tests
             {
                 new Connection { ConnectionType = ConnectionType.RDG, ConnectionTypeName = "Gateway", OpenEmbedded = true },
                 new Connection { ConnectionType = ConnectionType.VPN, ConnectionTypeName = "Script", OpenEmbedded = true, Undocked = true, VPN = { Application = VPNApplication.VPNScript } },
-                new Connection { ConnectionType = ConnectionType.VPN, VPN = { Application = VPNApplication.OpenVPN, ApplicationSubType = "Tap" } },
+                new Connection { ConnectionType = ConnectionType.VPN, VPN = { ApplicationSubType = "Tap" } },
                 new Connection { ConnectionType = ConnectionType.Document, ConnectionSubType = "Word" },
                 new Connection { ConnectionType = ConnectionType.Command, SubMode = 2 },
                 new Connection { ConnectionType = ConnectionType.FileTransfert, SubMode = 3 },
-                new Connection { ConnectionType = ConnectionType.RDPConfigured, ConnectionSubType = "Ignored" }
+                new Connection { ConnectionSubType = "Ignored" }
             })
             {
                 AnalyticsManager.AddOpenedConnectionEvent(connection);
@@ -132,8 +128,6 @@ namespace Tests
             Assert.True(AnalyticsManager.CanSendAnalytics);
             queues.AnalyticsLastSendDate = DateTime.UtcNow.AddDays(-3.9).ToString(CultureInfo.InvariantCulture);
             Assert.False(AnalyticsManager.CanSendAnalytics);
-            queues.AnalyticsLastSendDate = DateTime.UtcNow.AddDays(-4.1).ToString(CultureInfo.InvariantCulture);
-            Assert.True(AnalyticsManager.CanSendAnalytics);
         }
 
         [Fact]

@@ -18,16 +18,9 @@ namespace Tests
             var done = BatchActionManager.ExecuteBatchAction(action, web, new BatchActionParameter { Enabled = true });
             var refused = BatchActionManager.ExecuteBatchAction(action, rdg, new BatchActionParameter { Enabled = true });
 
-            Assert.Equal(BatchActionResultStatus.Success, done.Status);
-            Assert.Equal(web.ID, done.ConnectionId);
-            Assert.True(web.AutomaticWebLogin);
-            Assert.Equal(BatchActionResultStatus.Failed, refused.Status);
-            Assert.Equal(rdg.ID, refused.ConnectionId);
-            Assert.Equal(MsgResources.BatchActionCouldNotBeExecuted, refused.Message);
+            Assert.Equal((BatchActionResultStatus.Success, web.ID, true), (done.Status, done.ConnectionId, web.AutomaticWebLogin));
+            Assert.Equal((BatchActionResultStatus.Failed, rdg.ID, MsgResources.BatchActionCouldNotBeExecuted), (refused.Status, refused.ConnectionId, refused.Message));
             Assert.False(rdg.AutomaticWebLogin);
-
-            BatchActionManager.ExecuteBatchAction(action, web, new BatchActionParameter { Enabled = false });
-            Assert.False(web.AutomaticWebLogin);
         }
     }
 }

@@ -7,8 +7,8 @@ namespace Tests
 {
     /// <summary>
     /// Answers the dialogs that a job shows, in order, from a WinForms timer: each answer checks
-    /// the boxes and picks the list rows named by its fills, types the other fills into the text
-    /// box, then clicks its button. Seen holds the texts of each dialog answered.
+    /// the box or picks the list row named by each fill, else types it into the text box, then
+    /// clicks its button. Seen holds the texts of each dialog answered.
     /// </summary>
     internal sealed class DialogAnswers : IDisposable
     {
@@ -20,21 +20,18 @@ namespace Tests
             var queue = new Queue<string[]>(answers);
             timer.Tick += (sender, e) =>
             {
-                var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && !answered.Contains(f));
-                if (form == null || queue.Count == 0)
+                var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => queue.Count > 0 && f.Visible && answered.Add(f));
+                if (form == null)
                 {
                     return;
                 }
 
-                answered.Add(form);
                 var answer = queue.Dequeue();
                 var controls = All(form).ToList();
                 Seen.Add(string.Join("|", controls.Select(c => c.Text)));
                 foreach (var fill in answer.Skip(1))
                 {
-                    var list = controls.OfType<ListBox>().FirstOrDefault();
-                    var row = list?.Items.Cast<object>().ToList().FindIndex(i => list.GetItemText(i) == fill) ?? -1;
-                    switch (controls.FirstOrDefault(c => c.Text == fill))
+                    switch (controls.FirstOrDefault(c => c.Text == fill) ?? controls.First(c => c is TextBox || (c as ListBox)?.FindStringExact(fill) >= 0))
                     {
                         case CheckBox box:
                             box.Checked = true;
@@ -42,14 +39,11 @@ namespace Tests
                         case RadioButton radio:
                             radio.Checked = true;
                             break;
-                        default:
-                            if (row >= 0)
-                            {
-                                list.SelectedIndex = row;
-                                break;
-                            }
-
-                            controls.OfType<TextBox>().First().Text = fill;
+                        case ListBox list:
+                            list.SelectedIndex = list.FindStringExact(fill);
+                            break;
+                        case Control text:
+                            text.Text = fill;
                             break;
                     }
                 }
@@ -61,9 +55,6 @@ namespace Tests
 
         public List<string> Seen { get; } = new List<string>();
 
-        /// <summary>
-        /// Clicks the button after the fills.
-        /// </summary>
         public static string[] Click(string button, params string[] fills)
         {
             return new[] { button }.Concat(fills).ToArray();

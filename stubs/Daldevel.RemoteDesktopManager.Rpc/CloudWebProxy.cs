@@ -1,6 +1,6 @@
 // Stand-in for the online backup service and its client proxy. Each data source's history lives
 // in a folder under the one that ONLINE_BACKUP_FOLDER names (else one in the user's application
-// data): history.json for the entries, ID.bak for each one's data.
+// data): history.json for the entries, ID.bak for each one's data, last.id for the last ID.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -47,10 +47,15 @@ namespace Daldevel.RemoteDesktopManager.Rpc
         {
             return Call(RDMOSaveBackupResult.Unauthorized, () =>
             {
+                // IDs are never reused, so a deleted entry's ID can't name a newer one.
+                var lastID = Path.Combine(DataSourceFolder(info.DataSourceName), "last.id");
+                Directory.CreateDirectory(DataSourceFolder(info.DataSourceName));
+                var id = (File.Exists(lastID) ? int.Parse(File.ReadAllText(lastID)) : 0) + 1;
+                File.WriteAllText(lastID, id.ToString());
                 var history = ReadHistory(info.DataSourceName);
                 var entry = new RDMOBackupHistory
                 {
-                    ID = history.Select(h => h.ID).DefaultIfEmpty().Max() + 1,
+                    ID = id,
                     Date = DateTime.UtcNow,
                     MachineName = info.MachineName,
                     UserName = info.UserName,
@@ -59,7 +64,6 @@ namespace Daldevel.RemoteDesktopManager.Rpc
                     ManualBackup = info.ManualBackup,
                     Star = info.Star
                 };
-                Directory.CreateDirectory(DataSourceFolder(info.DataSourceName));
                 File.WriteAllBytes(DataPath(info.DataSourceName, entry.ID), data);
                 history.Add(entry);
                 WriteHistory(info.DataSourceName, history);
