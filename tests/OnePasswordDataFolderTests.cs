@@ -17,7 +17,7 @@ namespace Tests
         public OnePasswordDataFolderTests()
         {
             Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "items.json"), $"{{ 'PasswordHash': '{UnsafeEncryptionUtils.CreateSHAHash("master")}', 'Items': [ {{ 'Uuid': 'u1', 'Title': 'Router', 'Username': 'admin', 'Password': 'secret' }} ] }}");
+            File.WriteAllText(Path.Combine(folder, "items.json"), $"{{ 'PasswordHash': '{UnsafeEncryptionUtils.CreateSHAHash("master")}', 'Items': [ {{ 'Uuid': 'u1', 'Title': 'Router', 'Username': 'admin' }} ] }}");
         }
 
         [Fact]

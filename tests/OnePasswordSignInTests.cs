@@ -28,7 +28,7 @@ namespace Tests
         private static string VaultNames => string.Join(",", OnePasswordManager.Vaults.Select(v => v.Name));
 
         [Fact]
-        public void InitializeOnAUrlAsksTheCodeAndListsTheVaults()
+        public void InitializeOnAUrlSignsInWithACodeOrAServiceAccount()
         {
             using (var dialogs = new DialogAnswers(Click("OK", "123456")))
             {
@@ -37,11 +37,7 @@ namespace Tests
                 Assert.NotNull(OnePasswordManager.Initialize("totp@x", "pw", "K", "d1", "https://team.1password.com/", Account));
                 Assert.Equal("Private,Shared", VaultNames);
             }
-        }
 
-        [Fact]
-        public void InitializeWithAServiceAccountToken()
-        {
             Assert.NotNull(OnePasswordManager.Initialize(null, "ops_token", null, null, "my.1password.com", OnePasswordLoginMethod.ServiceAccount));
             Assert.Equal("Servers", VaultNames);
         }

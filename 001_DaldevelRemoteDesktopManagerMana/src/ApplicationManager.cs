@@ -16,9 +16,6 @@ namespace Daldevel.RemoteDesktopManager.Managers
 
         public static string DataFolder => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ApplicationName);
 
-        /// <summary>
-        /// Made once and kept in the option extension.
-        /// </summary>
         public static string ApplicationInstallUniqueID
         {
             get

@@ -8,9 +8,6 @@ namespace Daldevel.RemoteDesktopManager.Managers
 
         public static CloudWebProxy WebProxy { get; } = new CloudWebProxy();
 
-        /// <summary>
-        /// Signs in on first use; false when the service refuses.
-        /// </summary>
         public static bool EnsureLogged()
         {
             if (!logged)

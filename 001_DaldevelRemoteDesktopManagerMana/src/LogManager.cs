@@ -3,9 +3,6 @@ using System.IO;
 
 namespace Daldevel.RemoteDesktopManager.Managers
 {
-    /// <summary>
-    /// Appends to application.log in the application's data folder.
-    /// </summary>
     public static class LogManager
     {
         private static readonly object sync = new object();

@@ -9,9 +9,6 @@ namespace Daldevel.RemoteDesktopManager.Managers
 
         public static Options Options { get; } = new Options();
 
-        /// <summary>
-        /// Read from its file in the data folder at first use.
-        /// </summary>
         public static OptionExtension OptionExtension
         {
             get

@@ -6,9 +6,6 @@ using System.Xml.Serialization;
 
 namespace Daldevel.RemoteDesktopManager.Managers
 {
-    /// <summary>
-    /// Objects are saved as UTF-8 XML.
-    /// </summary>
     public static class SerializationManager
     {
         public static byte[] SaveObjectToBytes(object value)

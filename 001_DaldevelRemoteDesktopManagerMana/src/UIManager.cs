@@ -6,9 +6,6 @@ namespace Daldevel.RemoteDesktopManager.Managers
 {
     public static class UIManager
     {
-        /// <summary>
-        /// Yes and No carry the given texts.
-        /// </summary>
         public static DialogResult ShowYesNoCancelMessage(Image image, string message, string yesText, string noText)
         {
             var picture = new PictureBox { Image = image, SizeMode = PictureBoxSizeMode.AutoSize };

@@ -14,9 +14,6 @@ namespace Daldevel.RemoteDesktopManager.Managers
             }
         }
 
-        /// <summary>
-        /// Null when the data was not obfuscated with that key.
-        /// </summary>
         public static byte[] Deobfuscate(byte[] data, string key)
         {
             return ObfuscationUtils.Deobfuscate(data, key);

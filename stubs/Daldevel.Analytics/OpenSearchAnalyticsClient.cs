@@ -1,7 +1,5 @@
-// Stand-in for the Daldevel.Analytics library: posts each call's events in one bulk request to
-// an OpenSearch server, with basic authentication. Each document holds the event, the device
-// info and a timestamp. The environment variable OPENSEARCH_API_URL, read at each send, replaces
-// the configured URL.
+// Stand-in for the Daldevel.Analytics library: posts the events to an OpenSearch server;
+// OPENSEARCH_API_URL replaces the configured one.
 using System;
 using System.Linq;
 using System.Net.Http;

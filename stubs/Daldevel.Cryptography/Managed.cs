@@ -1,5 +1,4 @@
-// Stand-in for the Daldevel.Cryptography library: Argon2id key derivation, and AES-256-CBC with
-// an HMAC-SHA256 over the version, IV and cipher text. Decrypt throws on a wrong key.
+// Stand-in for the Daldevel.Cryptography library: Argon2id, and AES-CBC with an HMAC.
 using System;
 using System.Linq;
 using System.Security.Cryptography;

@@ -1,6 +1,5 @@
-// Stand-in for the online backup service and its client proxy. Each data source's history lives
-// in a folder under the one that ONLINE_BACKUP_FOLDER names (else one in the user's application
-// data): history.json for the entries, ID.bak for each one's data, last.id for the last ID.
+// Stand-in for the online backup service and its client proxy: the backups live in the folder
+// that ONLINE_BACKUP_FOLDER names (else one in the user's application data).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -56,7 +55,6 @@ namespace Daldevel.RemoteDesktopManager.Rpc
                 var entry = new RDMOBackupHistory
                 {
                     ID = id,
-                    Date = DateTime.UtcNow,
                     MachineName = info.MachineName,
                     UserName = info.UserName,
                     EntryCount = info.EntryCount,
@@ -151,9 +149,6 @@ namespace Daldevel.RemoteDesktopManager.Rpc
             });
         }
 
-        /// <summary>
-        /// Runs a call of a signed-in client, one at a time.
-        /// </summary>
         private T Call<T>(T unauthorized, Func<T> call)
         {
             lock (sync)

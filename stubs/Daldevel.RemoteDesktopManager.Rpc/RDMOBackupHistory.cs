@@ -1,13 +1,9 @@
 // Stand-in for the online backup service's client.
-using System;
-
 namespace Daldevel.RemoteDesktopManager.Rpc
 {
     public class RDMOBackupHistory
     {
         public int ID { get; set; }
-
-        public DateTime Date { get; set; }
 
         public string MachineName { get; set; }
 

@@ -1,6 +1,5 @@
-// Stand-in for the Daldevel.Utils library: a reversible obfuscation under a key, not encryption.
-// Each result starts with a short HMAC of the clear data, so data obfuscated with another key
-// (or not obfuscated at all) is told apart and gives null.
+// Stand-in for the Daldevel.Utils library: obfuscation under a key, led by a short HMAC so that
+// another key gives null.
 using System;
 using System.Linq;
 using System.Security.Cryptography;

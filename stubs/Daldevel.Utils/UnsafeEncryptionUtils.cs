@@ -7,9 +7,6 @@ namespace Daldevel.Utils
 {
     public static class UnsafeEncryptionUtils
     {
-        /// <summary>
-        /// The SHA-256 of the UTF-8 text, as lowercase hex.
-        /// </summary>
         public static string CreateSHAHash(string value)
         {
             using (var sha = SHA256.Create())

@@ -1,6 +1,4 @@
-// Stand-in for the OnePasswordManagement library: reads a local 1Password data folder. The folder
-// holds items.json, plain JSON with the SHA-256 (hex) of the master password and the items:
-// { "PasswordHash": "...", "Items": [ { "Uuid": "...", "Title": "...", ... } ] }
+// Stand-in for the OnePasswordManagement library: reads a local 1Password data folder.
 using System;
 using System.IO;
 using System.Linq;

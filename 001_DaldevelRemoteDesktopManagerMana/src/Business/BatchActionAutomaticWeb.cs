@@ -1,8 +1,5 @@
 namespace Daldevel.RemoteDesktopManager.Business
 {
-    /// <summary>
-    /// Turns the automatic web login of web-browser entries on or off.
-    /// </summary>
     public class BatchActionAutomaticWeb : BaseBatchAction
     {
         public override bool CanExecute(Connection connection, BatchActionParameter batchActionParameter)

@@ -13,9 +13,6 @@ namespace Daldevel.RemoteDesktopManager.Kernel
             Text = title;
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterScreen;
-            MinimizeBox = false;
-            MaximizeBox = false;
-            ShowInTaskbar = false;
             AutoSize = true;
             AutoSizeMode = AutoSizeMode.GrowAndShrink;
 

@@ -22,9 +22,6 @@ namespace Daldevel.RemoteDesktopManager.Kernel
             }
         }
 
-        /// <summary>
-        /// Lists the items of the entry's data folder.
-        /// </summary>
         public static (bool Canceled, string UuId) ShowSelectOnePasswordEntry(CredentialsConnection credentialsConnection)
         {
             var items = new ListBox { Width = 300, Height = 150, DisplayMember = nameof(KeychainItem.Title) };
@@ -68,7 +65,7 @@ namespace Daldevel.RemoteDesktopManager.Kernel
 
         public static (bool Canceled, string Result, bool Remember) ShowPasswordManagementTwoFactorLogin(PasswordManagerAccessTwoFactorMode mode, bool rememberMeVisible)
         {
-            var text = mode == PasswordManagerAccessTwoFactorMode.DuoSecurity ? "Enter the Duo passcode" : "Enter the code of your authenticator app";
+            var text = mode == PasswordManagerAccessTwoFactorMode.DuoSecurity ? "Duo passcode" : "Authenticator code";
             var label = new Label { Text = text, AutoSize = true };
             var code = new TextBox { Width = 300 };
             var remember = new CheckBox { Text = "Remember this device", AutoSize = true, Visible = rememberMeVisible };
@@ -80,7 +77,7 @@ namespace Daldevel.RemoteDesktopManager.Kernel
 
         public static (bool Canceled, BackupCleanUpOptions Option) ShowSelectBackupCleanUpOption()
         {
-            var label = new Label { Text = "The online backup holds backups in the old format.", AutoSize = true };
+            var label = new Label { Text = "Old backups", AutoSize = true };
             var remove = new RadioButton { Text = "Remove the old backups", AutoSize = true, Checked = true };
             var reencrypt = new RadioButton { Text = "Re-encrypt the old backups with the backup password", AutoSize = true };
             using (var dialog = new DialogForm("Online backup", new Control[] { label, remove, reencrypt }, okCancel))

@@ -12,9 +12,6 @@ namespace Daldevel.RemoteDesktopManager.Services
 
         public static Version OSVersion => Environment.OSVersion.Version;
 
-        /// <summary>
-        /// A value of /etc/os-release, empty when it is missing.
-        /// </summary>
         private static string ReadOSRelease(string key)
         {
             const string path = "/etc/os-release";

@@ -1,6 +1,4 @@
-// Stand-in for the PasswordManagerAccess library: one account of the file that
-// ONEPASSWORD_ACCOUNTS names. SecondFactor is none, totp, webauthn or duo; Code is the code that
-// totp and duo expect; Token is set for a service account.
+// Stand-in for the PasswordManagerAccess library: an account of ONEPASSWORD_ACCOUNTS' file.
 namespace PasswordManagerAccess.OnePassword
 {
     internal class Account

@@ -1,7 +1,5 @@
-// Stand-in for the PasswordManagerAccess library: a plain stand-in for the 1Password account
-// service. Its accounts come from the JSON array in the file that the environment variable
-// ONEPASSWORD_ACCOUNTS names (see Account). A sign-in asks the account's second factor unless
-// the storage holds this account's remembered device.
+// Stand-in for the PasswordManagerAccess library: the 1Password account service, with the
+// accounts of the file that ONEPASSWORD_ACCOUNTS names.
 using System;
 using System.IO;
 using System.Linq;
@@ -52,9 +50,6 @@ namespace PasswordManagerAccess.OnePassword
             return session.Account.Vaults ?? new VaultInfo[0];
         }
 
-        /// <summary>
-        /// Returns whether the user asked to remember this device.
-        /// </summary>
         private static bool PassSecondFactor(Account account, IUi ui)
         {
             switch (account.SecondFactor)
