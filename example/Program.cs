@@ -22,7 +22,7 @@ namespace Example
             AnalyticsManager.Initialize();
             var web = new Connection { ConnectionType = ConnectionType.WebBrowser };
             AnalyticsManager.AddOpenedConnectionEvent(web);
-            Console.WriteLine($"Analytics sent: {AnalyticsManager.SendOpenedConnectionEvents().Result}");
+            Console.WriteLine($"Analytics sent: {AnalyticsManager.SendEvents().Result}");
 
             var result = BatchActionManager.ExecuteBatchAction(BatchActionManager.Actions[0], web, new BatchActionParameter { Enabled = true });
             Console.WriteLine($"Automatic web login: {result.Status}, {web.AutomaticWebLogin}");

@@ -61,18 +61,18 @@ namespace Tests
 
             using (var server = new AnalyticsServer())
             {
-                // The chain stops after the first category: its send date holds back the next.
-                Assert.False(await AnalyticsManager.SendEvents());
-                queues.AnalyticsLastSendDate = null;
-                Assert.True(await AnalyticsManager.SendOpenedConnectionEvents());
-                queues.AnalyticsLastSendDate = null;
-                Assert.True(await AnalyticsManager.SendCredentialConnectionEvents());
-
+                Assert.True(await AnalyticsManager.SendEvents());
                 Assert.Contains("Integrated", server.Bodies[0]);
                 Assert.Contains("RDG - Gateway", server.Bodies[1]);
                 Assert.Contains("Default", server.Bodies[2]);
                 Assert.Empty(queues.AnalyticsCredentialConnectionEvents);
                 Assert.False(AnalyticsManager.CanSendAnalytics);
+
+                // Empty categories are skipped.
+                queues.AnalyticsLastSendDate = null;
+                AnalyticsManager.AddFeatureEvent("Sync");
+                Assert.True(await AnalyticsManager.SendEvents());
+                Assert.Contains("Sync", server.Bodies[3]);
             }
         }
 

@@ -1,7 +1,6 @@
 using Core;
 using Daldevel.RemoteDesktopManager.Business;
 using Daldevel.RemoteDesktopManager.Managers;
-using Daldevel.RemoteDesktopManager.Properties;
 using Daldevel.Utils;
 using System;
 using System.IO;
@@ -30,14 +29,15 @@ namespace Tests
         }
 
         [Fact]
-        public void GetKeyChainPromptsOnceAndCachesThePassword()
+        public void GetKeyChainPromptsUntilThePasswordOpensItAndCachesIt()
         {
-            using (var dialogs = new DialogAnswers(Click("OK", "master"), Click("Cancel")))
+            using (var dialogs = new DialogAnswers(Click("OK", "wrong"), Click("OK", "master"), Click("Cancel")))
             {
+                Assert.Null(OnePasswordManager.GetKeyChain(folder));
                 Assert.NotNull(OnePasswordManager.GetKeyChain(folder));
                 Assert.NotNull(OnePasswordManager.GetKeyChain(folder));
                 Assert.Null(OnePasswordManager.GetKeyChain(folder + "x"));
-                Assert.Equal(2, dialogs.Seen.Count);
+                Assert.Equal(3, dialogs.Seen.Count);
             }
 
             Assert.Equal("master", OnePasswordManager.GetDatabasePassword(folder).SecureStringToString());
@@ -62,17 +62,16 @@ namespace Tests
         }
 
         [Fact]
-        public void SelectOnePasswordEntryReturnsTheChosenItemOrTellsItIsGone()
+        public void SelectOnePasswordEntryReturnsTheChosenItemOrNullOnCancel()
         {
             var entry = new CredentialsConnection { OnePasswordDatabase = folder, OnePasswordDatabasePassword = "master" };
             using (var dialogs = new DialogAnswers(Click("OK", "Router"), Click("Cancel"), Click("OK")))
             {
                 Assert.Equal("admin", OnePasswordManager.SelectOnePasswordEntry(entry).Username);
                 Assert.Null(OnePasswordManager.SelectOnePasswordEntry(entry));
-                Assert.Contains(MsgResources.UnableToLoadOnePasswordEntryHasItBeenDeleted, dialogs.Seen[2]);
                 entry.OnePasswordDatabasePassword = "wrong";
                 Assert.Null(OnePasswordManager.SelectOnePasswordEntry(entry));
-                Assert.Equal(3, dialogs.Seen.Count);
+                Assert.Equal(2, dialogs.Seen.Count);
             }
         }
     }

@@ -9,6 +9,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 using static Tests.DialogAnswers;
 
@@ -100,16 +101,22 @@ namespace Tests
         }
 
         [Fact]
-        public void OldBackupsAreReencrypted()
+        public void OldBackupsAreReencryptedAndOnesThatDoNotDecryptAreKept()
         {
+            OptionManager.Options.BackupPassword = "before";
+            Backup();
             SaveOldFormat();
-            using (new DialogAnswers(Click("OK", "Re-encrypt the old backups with the backup password")))
+            OptionManager.Options.BackupPassword = "backup";
+            using (var dialogs = new DialogAnswers(Click("OK", "Re-encrypt the old backups with the backup password"), Click("OK"), Click("OK")))
             {
                 Assert.Equal(RDMOSaveBackupResult.Success, Backup());
+                Assert.True(SpinWait.SpinUntil(() => { Application.DoEvents(); return dialogs.Seen.Count == 2; }, 20000));
+                Thread.Sleep(2000);
+                Assert.Null(UnsafeEncryptionManager.Deobfuscate(CloudManager.WebProxy.RestoreBackupHistory(Name, 2), "{ONLINE-BACKUP-OBFUSCATION-KEY}"));
+                AssertRestored(2);
+                OptionManager.Options.BackupPassword = "before";
+                AssertRestored(1);
             }
-
-            Assert.True(SpinWait.SpinUntil(() => UnsafeEncryptionManager.Deobfuscate(CloudManager.WebProxy.RestoreBackupHistory(Name, 1), "{ONLINE-BACKUP-OBFUSCATION-KEY}") == null, 20000));
-            AssertRestored(1);
         }
     }
 }

@@ -103,7 +103,7 @@ namespace Daldevel.RemoteDesktopManager.Managers
 
                 // An unreadable date counts as never sent, so sending is allowed again instead of
                 // being blocked for good.
-                if (!DateTime.TryParse(date, out var lastSendDate))
+                if (!DateTime.TryParse(date, CultureInfo.InvariantCulture, DateTimeStyles.None, out var lastSendDate))
                 {
                     return true;
                 }
@@ -264,9 +264,8 @@ namespace Daldevel.RemoteDesktopManager.Managers
         }
 
         /// <summary>
-        /// Categories are sent in this order and the chain stops at the first false. A step returns
-        /// false both on failure and when its category has nothing queued, and each success writes
-        /// the last send date that the next step's CanSendAnalytics check reads.
+        /// Categories are sent in this order; empty ones are skipped and the chain stops at the first
+        /// failure. The steps have no CanSendAnalytics check of their own, so it is checked here.
         /// </summary>
         public static async Task<bool> SendEvents()
         {
@@ -279,17 +278,17 @@ namespace Daldevel.RemoteDesktopManager.Managers
                 return false;
             }
 
-            if (!await SendDataSourceEvents())
+            if (OptionManager.OptionExtension.AnalyticsDataSourceEvents.Count > 0 && !await SendDataSourceEvents())
             {
                 return false;
             }
 
-            if (!await SendOpenedConnectionEvents())
+            if (OptionManager.OptionExtension.AnalyticsOpenedConnectionEvents.Count > 0 && !await SendOpenedConnectionEvents())
             {
                 return false;
             }
 
-            if (!await SendCredentialConnectionEvents())
+            if (OptionManager.OptionExtension.AnalyticsCredentialConnectionEvents.Count > 0 && !await SendCredentialConnectionEvents())
             {
                 return false;
             }
@@ -305,7 +304,7 @@ namespace Daldevel.RemoteDesktopManager.Managers
         public static async Task<bool> SendOpenedConnectionEvents()
         {
             // Returns false, not true, when nothing is queued.
-            if (!CanAddEvent || !CanSendAnalytics || OptionManager.OptionExtension.AnalyticsOpenedConnectionEvents.Count < 1)
+            if (!CanAddEvent || OptionManager.OptionExtension.AnalyticsOpenedConnectionEvents.Count < 1)
             {
                 return false;
             }
@@ -336,7 +335,7 @@ namespace Daldevel.RemoteDesktopManager.Managers
 
         public static async Task<bool> SendDataSourceEvents()
         {
-            if (!CanAddEvent || !CanSendAnalytics || OptionManager.OptionExtension.AnalyticsDataSourceEvents.Count < 1)
+            if (!CanAddEvent || OptionManager.OptionExtension.AnalyticsDataSourceEvents.Count < 1)
             {
                 return false;
             }
@@ -384,7 +383,7 @@ namespace Daldevel.RemoteDesktopManager.Managers
 
         public static async Task<bool> SendCredentialConnectionEvents()
         {
-            if (!CanAddEvent || !CanSendAnalytics || OptionManager.OptionExtension.AnalyticsCredentialConnectionEvents.Count < 1)
+            if (!CanAddEvent || OptionManager.OptionExtension.AnalyticsCredentialConnectionEvents.Count < 1)
             {
                 return false;
             }
@@ -483,8 +482,8 @@ namespace Daldevel.RemoteDesktopManager.Managers
         }
 
         /// <summary>
-        /// Has no CanAddEvent or CanSendAnalytics check of its own and returns true when empty,
-        /// unlike the other send methods, so callers must check first.
+        /// Has no CanAddEvent check of its own and returns true when empty, unlike the other send
+        /// methods, so callers must check first.
         /// </summary>
         private static async Task<bool> SendFeatureEvents()
         {
@@ -542,21 +541,21 @@ namespace Daldevel.RemoteDesktopManager.Managers
                 return;
             }
 
-            if (!await SendDataSourceEvents())
+            if (OptionManager.OptionExtension.AnalyticsDataSourceEvents.Count > 0 && !await SendDataSourceEvents())
             {
-                // A failed or empty step stops the timer, so no further hourly attempts run until
+                // A failed step stops the timer, so no further hourly attempts run until
                 // it is started again.
                 analyticsTimer.Stop();
                 return;
             }
 
-            if (!await SendOpenedConnectionEvents())
+            if (OptionManager.OptionExtension.AnalyticsOpenedConnectionEvents.Count > 0 && !await SendOpenedConnectionEvents())
             {
                 analyticsTimer.Stop();
                 return;
             }
 
-            if (!await SendCredentialConnectionEvents())
+            if (OptionManager.OptionExtension.AnalyticsCredentialConnectionEvents.Count > 0 && !await SendCredentialConnectionEvents())
             {
                 analyticsTimer.Stop();
                 return;

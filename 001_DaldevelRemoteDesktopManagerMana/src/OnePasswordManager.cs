@@ -81,7 +81,7 @@ namespace Daldevel.RemoteDesktopManager.Managers
             {
                 try
                 {
-                    kc = new Keychain(databaseName,
+                    kc = new Keychain(VariableManager.ExpandVariables(databaseName),
                         OnePasswordCredentialCache[databaseName].SecureStringToString());
                 }
                 catch (ArgumentException ex)
@@ -101,11 +101,12 @@ namespace Daldevel.RemoteDesktopManager.Managers
 
                 try
                 {
-                    kc = new Keychain(databaseName,ret.Passphrase);
+                    kc = new Keychain(VariableManager.ExpandVariables(databaseName),ret.Passphrase);
                 }
                 catch (ArgumentException ex)
                 {
                     LogManager.LogSilentError(ex);
+                    OnePasswordCredentialCache.Remove(databaseName);
                     kc = null;
                 }
             }
@@ -127,7 +128,7 @@ namespace Daldevel.RemoteDesktopManager.Managers
 
             try
             {
-                return new Keychain(credentialsConnection.OnePasswordDatabase, credentialsConnection.OnePasswordDatabasePassword);
+                return new Keychain(VariableManager.ExpandVariables(credentialsConnection.OnePasswordDatabase), credentialsConnection.OnePasswordDatabasePassword);
             }
             catch (ArgumentException ex)
             {
@@ -378,6 +379,10 @@ namespace Daldevel.RemoteDesktopManager.Managers
             if (!ret.Canceled)
             {
                 id = ret.UuId;
+            }
+            else
+            {
+                return null;
             }
 
             if (!kc.TryGetItem(id, out var item))

@@ -70,7 +70,7 @@ namespace Daldevel.RemoteDesktopManager.Managers
     {
       if (!CloudManager.EnsureLogged())
       {
-        return RDMODeleteResult.Success;
+        return RDMODeleteResult.Unauthorized;
       }
 
       var result = CloudManager.WebProxy.DeleteBackup(dataSourceName).Result.ToRDMODeleteResult();
@@ -87,7 +87,7 @@ namespace Daldevel.RemoteDesktopManager.Managers
     {
       if (!CloudManager.EnsureLogged())
       {
-        return RDMODeleteResult.Success;
+        return RDMODeleteResult.Unauthorized;
       }
 
       var result = CloudManager.WebProxy.DeleteBackupHistory(dataSourceName, selectedId).Result.ToRDMODeleteResult();
@@ -255,6 +255,11 @@ namespace Daldevel.RemoteDesktopManager.Managers
 
           var historyData = CloudManager.WebProxy.RestoreBackupHistory(dataSource.OnlineBackupDataSourceName, RDMOBackupHistory.ID);
           var historyUnencrypted = UnProtectBackup(historyData);
+          if (ArrayUtils.IsNullOrEmpty(historyUnencrypted))
+          {
+            continue;
+          }
+
           var encrypted = ProtectBackup(System.Text.Encoding.UTF8.GetString(historyUnencrypted), pw);
           CloudManager.WebProxy.UpdateBackupHistory(updateInfo, encrypted);
         }
@@ -301,7 +306,7 @@ namespace Daldevel.RemoteDesktopManager.Managers
         case SaveResult.Forbidden:
           return RDMODeleteResult.Forbidden;
         case SaveResult.Error:
-          return RDMODeleteResult.Success;
+          return RDMODeleteResult.Error;
         case SaveResult.Success_NotificationFailed:
           return RDMODeleteResult.Success;
         case SaveResult.Conflict:

@@ -10,6 +10,7 @@ namespace Daldevel.RemoteDesktopManager.Rpc
         Conflict,
         TooManyRequest,
         TooBig,
-        UnsupportedMediaType
+        UnsupportedMediaType,
+        Error
     }
 }
