@@ -76,12 +76,13 @@ namespace Daldevel.RemoteDesktopManager.Managers
 
         public static Keychain GetKeyChain(string databaseName)
         {
+            var database = VariableManager.ExpandVariables(databaseName);
             Keychain kc;
             if (HasDatabasePassword(databaseName))
             {
                 try
                 {
-                    kc = new Keychain(VariableManager.ExpandVariables(databaseName),
+                    kc = new Keychain(database,
                         OnePasswordCredentialCache[databaseName].SecureStringToString());
                 }
                 catch (ArgumentException ex)
@@ -101,7 +102,7 @@ namespace Daldevel.RemoteDesktopManager.Managers
 
                 try
                 {
-                    kc = new Keychain(VariableManager.ExpandVariables(databaseName),ret.Passphrase);
+                    kc = new Keychain(database,ret.Passphrase);
                 }
                 catch (ArgumentException ex)
                 {
