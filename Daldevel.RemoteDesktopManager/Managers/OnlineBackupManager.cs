@@ -46,7 +46,7 @@ namespace Daldevel.RemoteDesktopManager.Managers
       
       var backupData = ProtectBackup(connections, password);
             
-      var RDMOBackupInfo = new RDMOSaveBackupInfo
+      var backupInfo = new RDMOSaveBackupInfo
       {
         DataSourceName = dataSource.OnlineBackupDataSourceName,
         MachineName = EnvironmentUtils.MachineName,
@@ -57,7 +57,7 @@ namespace Daldevel.RemoteDesktopManager.Managers
         Star = false,
       };
 
-      var result = CloudManager.WebProxy.SaveBackupHistory(RDMOBackupInfo, backupData);
+      var result = CloudManager.WebProxy.SaveBackupHistory(backupInfo, backupData);
       if (result == RDMOSaveBackupResult.Unauthorized && !tokenRefreshed)
       {
         return Backup(dataSource, connections, entryCount, itemCount, manualBackup, true);
@@ -199,9 +199,9 @@ namespace Daldevel.RemoteDesktopManager.Managers
       using (var memoryStream = new MemoryStream(unencrypted))
       {
         memoryStream.Position = 0;
-        using (var uncompresseStream = StreamUtils.GetUncompressedGZipStream(memoryStream))
+        using (var uncompressedStream = StreamUtils.GetUncompressedGZipStream(memoryStream))
         {
-          if (ArrayUtils.IsNullOrEmpty(uncompresseStream.ToArray()))
+          if (ArrayUtils.IsNullOrEmpty(uncompressedStream.ToArray()))
           {
             return;
           }
@@ -230,10 +230,10 @@ namespace Daldevel.RemoteDesktopManager.Managers
       {
         var historyDsName = dataSource.OnlineBackupDataSourceName;
 
-        foreach (var RDMOBackupHistory in backupHistory)
+        foreach (var historyEntry in backupHistory)
           try
           {
-            CloudManager.WebProxy.DeleteBackupHistory(historyDsName, RDMOBackupHistory.ID);
+            CloudManager.WebProxy.DeleteBackupHistory(historyDsName, historyEntry.ID);
           }
           catch (Exception e)
           {
@@ -245,22 +245,22 @@ namespace Daldevel.RemoteDesktopManager.Managers
       {
         var historyDsName = dataSource.OnlineBackupDataSourceName;
         
-        foreach (var RDMOBackupHistory in backupHistory)
+        foreach (var historyEntry in backupHistory)
         {
           var updateInfo = new RDMOUpdateBackupInfo
           {
             DataSourceName = historyDsName,
-            ID = RDMOBackupHistory.ID
+            ID = historyEntry.ID
           };
 
-          var historyData = CloudManager.WebProxy.RestoreBackupHistory(dataSource.OnlineBackupDataSourceName, RDMOBackupHistory.ID);
+          var historyData = CloudManager.WebProxy.RestoreBackupHistory(dataSource.OnlineBackupDataSourceName, historyEntry.ID);
           var historyUnencrypted = UnProtectBackup(historyData);
           if (ArrayUtils.IsNullOrEmpty(historyUnencrypted))
           {
             continue;
           }
 
-          var encrypted = ProtectBackup(System.Text.Encoding.UTF8.GetString(historyUnencrypted), pw);
+          var encrypted = ProtectBackup(Encoding.UTF8.GetString(historyUnencrypted), pw);
           CloudManager.WebProxy.UpdateBackupHistory(updateInfo, encrypted);
         }
       }
@@ -367,5 +367,5 @@ namespace Daldevel.RemoteDesktopManager.Managers
         return new byte[] { };
       }
     }
-      }
+  }
 }
