@@ -155,11 +155,9 @@ namespace Daldevel.RemoteDesktopManager.Managers
 
             public string LoadString(string name)
             {
-                var urlKey = identifier;
-                var value = OptionManager.OptionExtension.OnePasswordWebRememberMeList;
-                foreach (var device in value)
+                foreach (var device in OptionManager.OptionExtension.OnePasswordWebRememberMeList)
                 {
-                    if (device.StartsWith(urlKey))
+                    if (device.StartsWith(identifier))
                     {
                         var arr = device.Split(new[] { "|" }, StringSplitOptions.RemoveEmptyEntries);
                         if(arr.Length == 2)
@@ -171,18 +169,17 @@ namespace Daldevel.RemoteDesktopManager.Managers
 
             public void StoreString(string name, string value)
             {
-                var urlKey = identifier;
                 var list = OptionManager.OptionExtension.OnePasswordWebRememberMeList;
                 for (var i = list.Count - 1; i >= 0; i--)
                 {
-                    if (list[i].StartsWith(urlKey))
+                    if (list[i].StartsWith(identifier))
                     {
-                        list[i] = urlKey + "|" + ObfuscationUtils.Obfuscate(value, encryptionKey);
+                        list[i] = identifier + "|" + ObfuscationUtils.Obfuscate(value, encryptionKey);
                         return;
                     }
                 }
 
-                list.Add(urlKey + "|" + ObfuscationUtils.Obfuscate(value, encryptionKey));
+                list.Add(identifier + "|" + ObfuscationUtils.Obfuscate(value, encryptionKey));
             }
         }
 
@@ -199,8 +196,8 @@ namespace Daldevel.RemoteDesktopManager.Managers
 
                 return dr switch
                 {
-                    System.Windows.Forms.DialogResult.Yes => new Passcode(string.Empty, false),
-                    System.Windows.Forms.DialogResult.No => new Passcode(string.Empty, true),
+                    DialogResult.Yes => new Passcode(string.Empty, false),
+                    DialogResult.No => new Passcode(string.Empty, true),
                     _ => Passcode.Cancel
                 };
             }
@@ -217,7 +214,7 @@ namespace Daldevel.RemoteDesktopManager.Managers
                 return new DuoChoice(ret.DuoDevice,ret.DuoFactor, false);
             }
 
-            public string ProvideDuoPasscode(DuoDevice dvice)
+            public string ProvideDuoPasscode(DuoDevice device)
             {
                 return ProvideTwoFactor(false, PasswordManagerAccessTwoFactorMode.DuoSecurity).Code;
             }
