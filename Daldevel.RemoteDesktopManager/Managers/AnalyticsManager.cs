@@ -350,13 +350,11 @@ namespace Daldevel.RemoteDesktopManager.Managers
                 // flag and repository count, DPS only the repository count.
                 if (eventItem.Type == nameof(DataSourceType.SQlServer))
                 {
-                    SQLServerEventInfo sqlServerEventType = new SQLServerEventInfo(eventItem.LoginMode, eventItem.IsAzure, eventItem.NumberOfRepositories);
-                    dataSourceEventInfo = new DataSourceEventInfo(eventItem.Type, eventItem.NumberOfConnections, sqlServerEventType);
+                    dataSourceEventInfo = new DataSourceEventInfo(eventItem.Type, eventItem.NumberOfConnections, new SQLServerEventInfo(eventItem.LoginMode, eventItem.IsAzure, eventItem.NumberOfRepositories));
                 }
                 else if (eventItem.Type == nameof(DataSourceType.DPS))
                 {
-                    DPSEventInfo dpsEventType = new DPSEventInfo(eventItem.NumberOfRepositories);
-                    dataSourceEventInfo = new DataSourceEventInfo(eventItem.Type, eventItem.NumberOfConnections, dpsEventType);
+                    dataSourceEventInfo = new DataSourceEventInfo(eventItem.Type, eventItem.NumberOfConnections, new DPSEventInfo(eventItem.NumberOfRepositories));
                 }
                 else
                 {
